@@ -11,6 +11,35 @@ namespace TelmeRel
     [Serializable]
     public class BaseCell
     {
+        /// <summary>
+        /// Node kinds that AOV links a rung with: LINE joins branches, END is the terminal before
+        /// the output column, ENDLINE the empty output, BRNB a free spot on a wire, NOTBRNB a spot
+        /// off every wire. VNB is a cell placed with no predecessor; no editor cell has that type.
+        /// </summary>
+        public const int NOTBRNB = PLCConfig.EmptyPLC;
+        public const int BRNB = PLCConfig.LinePLC;
+        public const int LINE = PLCConfig.VitualPLC;
+        public const int END = PLCConfig.OutVirtual;
+        public const int ENDLINE = PLCConfig.OutNull;
+        public const int VNB = -1;
+
+        /// <summary>
+        /// Cell types whose names Project.Check_Name checks against an instruction's ranges.
+        /// </summary>
+        public static class CellType
+        {
+            public const int FCS_LD = PLCConfig.OpenPLC;
+            public const int FCS_LDI = PLCConfig.ClosePLC;
+            public const int FCS_LDP = PLCConfig.PLSPLC;
+            public const int FCS_LDF = PLCConfig.PLFPLC;
+            public const int FCS_STL = PLCConfig.STLPLC;
+            public const int FCS_OUT = PLCConfig.OutPLC;
+            public const int FCS_SET = PLCConfig.SetPLC;
+            public const int FCS_RST = PLCConfig.RstPLC;
+            public const int FCS_PLS = PLCConfig.PLSOut;
+            public const int FCS_PLF = PLCConfig.PLFOut;
+        }
+
         public int Col;
         public string CellName;
         public int Index;

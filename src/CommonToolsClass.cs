@@ -1084,4 +1084,27 @@ namespace TelmeRel
             return res;
         }
     }
+
+    /// <summary>
+    /// One operand as Cmdline2Hex parses it. A part that is absent keeps its default: a blank
+    /// label, or -1 for a number.
+    /// </summary>
+    public class OpNum
+    {
+        public char Label = ' ';
+        public int Index = -1;
+        public int H = -1;
+        public int K = -1;
+        public int V = -1;
+        public int Z = -1;
+    }
+
+    /// <summary>
+    /// Whether an application instruction is written in its 32-bit (D) or pulse (P) form.
+    /// </summary>
+    public class AppCmdDPOption
+    {
+        public bool IsD;
+        public bool IsP;
+    }
 }

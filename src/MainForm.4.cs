@@ -652,7 +652,7 @@ namespace TelmeRel
             string s;
             // The uploaded program bytes are decoded with the system ANSI code page before
             // Hex2Cmdlst turns them into a newline-separated instruction list.
-            string hexstr = System.Text.Encoding.Default.GetString(TelmeRel.PLC.ComPort.PLCPrgm);
+            string hexstr = System.Text.Encoding.Default.GetString(TelmeRel.ComPort.PLCPrgm);
             int begin, end;
             string sub_name, beginstr, tempstr;
             PLCProgram p;

@@ -157,8 +157,6 @@ namespace TelmeRel
 		private ButtonItem buttonItem10;
 		private ButtonItem buttonItem11;
 
-		private System.ComponentModel.IContainer components = null;
-
 		public MainForm()
 		{
 			InitializeComponent();

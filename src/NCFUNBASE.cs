@@ -159,6 +159,71 @@ namespace TelmeRel
         public const int ZStep = 4;
     }
 
+    /// <summary>
+    /// Names the main form uses for the focused cell's type, in the PLCConfig numbering.
+    /// </summary>
+    public static class CellType
+    {
+        public const int COMMENT = PLCConfig.NetPLC;        // 网络注释即网络本身
+        public const int NetType = PLCConfig.NetPLC;
+        public const int FUNC = PLCConfig.FunBlock;
+        public const int FunType = PLCConfig.FunBlock;
+        public const int LoadType = PLCConfig.OpenPLC;
+        public const int LoadType_N = PLCConfig.ClosePLC;
+        public const int LoadPType = PLCConfig.PLSPLC;
+        public const int LoadType_F = PLCConfig.PLFPLC;
+        public const int SType = PLCConfig.STLPLC;
+        public const int OutType = PLCConfig.OutPLC;
+        public const int SetType = PLCConfig.SetPLC;
+        public const int ResetType = PLCConfig.RstPLC;
+        public const int PlsType = PLCConfig.PLSOut;
+        public const int PFType = PLCConfig.PLFOut;
+        public const int PowerType = PLCConfig.EmptyPLC;    // 不能输入指令名的列项
+        public const int LineType = PLCConfig.LinePLC;
+        public const int ColType = PLCConfig.VitualPLC;
+        public const int RetType = PLCConfig.OutNull;
+    }
+
+    /// <summary>
+    /// Cell types that Cmdlst2FD builds from an instruction list, in the PLCConfig numbering.
+    /// </summary>
+    public static class CodeNo
+    {
+        public const int VectorCell = PLCConfig.VitualPLC;  // 分支点
+        public const int NormalCell = PLCConfig.OpenPLC;
+        public const int AntiCell = PLCConfig.ClosePLC;
+        public const int RisingCell = PLCConfig.PLSPLC;
+        public const int FallCell = PLCConfig.PLFPLC;
+        public const int StateCell = PLCConfig.STLPLC;
+        public const int FunCell = PLCConfig.OutVirtual;    // 输出前的终端
+        public const int OutCell = PLCConfig.OutPLC;
+        public const int LatchFunCell = PLCConfig.SetPLC;
+        public const int ResetFunCell = PLCConfig.RstPLC;
+        public const int PlusFunCell = PLCConfig.PLSOut;
+        public const int MinusFunCell = PLCConfig.PLFOut;
+    }
+
+    /// <summary>
+    /// Cell types that the ladder monitor reads as bits (TRA conducts when its bit is off) or as a
+    /// function box, in the PLCConfig numbering.
+    /// </summary>
+    public static class ConstDefine
+    {
+        public static class CellType
+        {
+            public const int FCS = PLCConfig.OpenPLC;
+            public const int TRA = PLCConfig.ClosePLC;
+            public const int PSHP = PLCConfig.PLSPLC;
+            public const int PPHP = PLCConfig.PLFPLC;
+            public const int ST = PLCConfig.STLPLC;
+            public const int LTR = PLCConfig.OutPLC;
+            public const int SET = PLCConfig.SetPLC;
+            public const int RST = PLCConfig.RstPLC;
+            public const int BRD = PLCConfig.PLSOut;
+            public const int FunBox = PLCConfig.FunBlock;
+        }
+    }
+
     public static class FunBlockType
     {
         public const string PgmFlow = "程序流程";

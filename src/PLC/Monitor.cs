@@ -25,6 +25,24 @@ namespace TelmeRel.PLC
         }
     }
 
+    /// <summary>
+    /// A device on the monitor window's watch list: Kind 1 is a word and 0 a bit; Sub tells a
+    /// timer's or counter's value (0), coil (1) and contact (2) apart.
+    /// </summary>
+    public class MonitorCell : MonCell
+    {
+        public int Kind;
+        public char Dev;
+        public int Sub;
+
+        public MonitorCell(string name, int kind, char dev, int sub) : base(name)
+        {
+            Kind = kind;
+            Dev = dev;
+            Sub = sub;
+        }
+    }
+
     public static class MonitorAll
     {
 

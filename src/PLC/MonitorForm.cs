@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace TelmeRel.PLC
+{
+    public class Monitor : Form
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace TelmeRel
+{
+    public class PLCState : Form
+    {
+
+    }
+}

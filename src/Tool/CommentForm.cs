@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace TelmeRel.Tool
+{
+    public class CommentForm : Form
+    {
+
+    }
+}
