@@ -434,6 +434,9 @@ namespace TelmeRel
 			if( e.KeyCode == System.Windows.Forms.Keys.Return )
 			{
 				Graphics g = CurPanel.CreateGraphics();
+				ArrayList oldl = new ArrayList();
+				ArrayList newl = new ArrayList();
+				CopyClass.CopyNetList(CurNetList, oldl);
 				// The text takes the form "name//comment", for example "X0//start" gives name "X0"
 				// and comment "start". An index of 0 (text starting with "//") falls to the else
 				// branch, so the whole text is checked as a name.
@@ -453,6 +456,14 @@ namespace TelmeRel
 				}
 				else CurFcsCell.CellName = Project.Check_Name(CurFcsCell, CurCTB.Text);
 
+				// Enter commits the name as one undo step, as a click elsewhere does.
+				EditCurPos = ++EditCurPos % 10;
+				if( VacateLen < 10 ) VacateLen++;
+				RedoLen = 0;
+				CopyClass.CopyNetList(CurNetList, newl);
+				EditList[EditCurPos].OldNetlist = oldl;
+				EditList[EditCurPos].NewNetlist = newl;
+
 				IsEdit = 0;
 
 				// The focus mark is cleared and redrawn so the cell shows its new name.
@@ -463,6 +474,7 @@ namespace TelmeRel
 				// Form-level key handling comes back once the cell editor is hidden.
 				this.KeyPreview = true;
 				CurCTB.Visible = false;
+				SetIconButton();
 			}
 		}
 
@@ -525,6 +537,7 @@ namespace TelmeRel
 					if( VacateLen < 10 ) VacateLen++;
 					RedoLen = 0;
 
+					CopyClass.CopyNetList(CurNetList, newl);
 					EditList[EditCurPos].OldNetlist = oldl;
 					EditList[EditCurPos].NewNetlist = newl;
 				}
