@@ -293,15 +293,15 @@ namespace TelmeRel
                     this.buttonItem50.Enabled = true;
                     this.buttonItem51.Enabled = true;
                     this.buttonItem52.Enabled = true;
-                    this.buttonItem53.Enabled = true;
+                    this.buttonItem53.Enabled = CurPstCell != null;
                     this.buttonItem58.Enabled = true;
                     this.buttonItem68.Enabled = true;
                     this.buttonItem23.Enabled = true;
-                    this.buttonItem24.Enabled = true;
+                    this.buttonItem24.Enabled = CurPstCell != null;
                     this.buttonItem25.Enabled = true;
                     this.buttonItem26.Enabled = true;
                     this.CopyStripMenuItem.Enabled = true;
-                    this.PasteStripMenuItem.Enabled = true;
+                    this.PasteStripMenuItem.Enabled = CurPstCell != null;
                     this.CutStripMenuItem.Enabled = true;
                     this.DeleteMenuItem.Enabled = true;
                     this.InsertStripMenuItem.Enabled = true;
