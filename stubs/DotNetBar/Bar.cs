@@ -260,6 +260,7 @@ namespace DevComponents.DotNetBar
                 if (tab == null || !tab.Visible) continue;
                 ToolStripButton button = new ToolStripButton(tab.Text, tab.TabImage);
                 button.Checked = tab == selected;
+                button.AutoToolTip = false;
                 button.Click += delegate { Select(tab); };
                 tabStrip.Items.Add(button);
                 shownTabs++;
