@@ -169,7 +169,7 @@ namespace DevComponents.DotNetBar
                 Controls.Remove(strip);
                 strip.Dispose();
             }
-            strip = MenuBar ? new MenuStrip() : new ToolStrip();
+            strip = MenuBar ? new AltMenuStrip() : new ToolStrip();
             strip.GripStyle = ToolStripGripStyle.Hidden;
             strip.ShowItemToolTips = true;
             strip.Dock = DockStyle.Fill;
@@ -276,6 +276,18 @@ namespace DevComponents.DotNetBar
             }
             tabStrip.Visible = shownTabs > 1 || (AlwaysDisplayDockTab && shownTabs > 0);
             caption.Visible = GrabHandleStyle == eGrabHandleStyle.Caption;
+        }
+    }
+
+    /// <summary>
+    /// Mono's menu strip opens a menu on its bare mnemonic letter; here, as on Windows, only with
+    /// Alt, so letters typed on the ladder reach it.
+    /// </summary>
+    internal class AltMenuStrip : MenuStrip
+    {
+        protected override bool ProcessMnemonic(char charCode)
+        {
+            return (Control.ModifierKeys & Keys.Alt) == Keys.Alt && base.ProcessMnemonic(charCode);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace DevComponents.DotNetBar
 
             Keys keys = ((Keys)(int)m.WParam.ToInt64() & Keys.KeyCode) | Control.ModifierKeys;
             eShortcut shortcut = (eShortcut)keys;
-            if (target is TextBoxBase && AutoDispatchShortcuts.Contains(shortcut)) return false;
+            if (target is TextBoxBase && target.Visible && AutoDispatchShortcuts.Contains(shortcut)) return false;
 
             foreach (Bar bar in BarsIn(parentForm))
             {
