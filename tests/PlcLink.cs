@@ -9,7 +9,7 @@ namespace TelmeRel.Tests
     /// </summary>
     static class PlcLink
     {
-        public const string Port = "/dev/ttyUSB7";
+        public static readonly string Port = System.Environment.GetEnvironmentVariable("PLC_PORT") ?? "/dev/ttyUSB7";
         static bool pumping;
 
         public static void Open()
