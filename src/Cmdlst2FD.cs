@@ -962,7 +962,8 @@ public static void ConvertOneCmd(string cmd)
 }
 /// <summary>
 /// Builds a FunCell from "OPCODE op1 op2 ...". The source operands come first, then the destination
-/// operands, in the counts given by the FunBlock the opcode maps to. Operands are upper-cased.
+/// operands (for 循环与移位 the destination operands come first), in the counts given by the
+/// FunBlock the opcode maps to. Operands are upper-cased.
 /// </summary>
 public static FunCell ConFunBlock(string cmd)
 {
@@ -997,10 +998,13 @@ public static FunCell ConFunBlock(string cmd)
 	fun.Update = false;
 
 	int i;
+	// 循环与移位 的指令表先写目的操作数, 再写源操作数 (Fd2Cmdlist.GetFunBlockCmd)
+	int src0 = (fun.FunType == "循环与移位") ? fun.DstCount : 0;
+	int dst0 = (fun.FunType == "循环与移位") ? 0 : fun.SrcCount;
 	// Fewer operands than SrcCount + DstCount causes an IndexOutOfRangeException; extra operands
 	// are ignored.
-	for(i=0; i<fun.SrcCount; i++) fun.SrcList.Add(strOpLst[i].ToUpper());
-	for(int j=0; j<fun.DstCount; j++) fun.DstList.Add(strOpLst[i+j].ToUpper());
+	for(i=0; i<fun.SrcCount; i++) fun.SrcList.Add(strOpLst[src0+i].ToUpper());
+	for(int j=0; j<fun.DstCount; j++) fun.DstList.Add(strOpLst[dst0+j].ToUpper());
 	return fun;
 }
 	}
