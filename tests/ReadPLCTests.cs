@@ -1,0 +1,38 @@
+using System.Linq;
+using Xunit;
+
+namespace TelmeRel.Tests
+{
+    public class ReadPLCTests
+    {
+        /// <summary>
+        /// A project written to the controller (PLC写入) comes back into a new empty project
+        /// (程序读取) as the same programs with the same machine code; the listing keeps ROR's
+        /// destination first.
+        /// </summary>
+        [Fact]
+        public void ReadBringsBackTheWrittenProject()
+        {
+            PlcLink.Open();
+            string written;
+            using (MainForm a = PlcForms.Project2("LD X000\nCALL P1\nLD M8000\nROR D0 K4\n", "LD X001\nOUT Y001\n"))
+            using (FlashPLC flash = new FlashPLC())
+            {
+                PlcForms.Click(flash, "FlashButton_Click");
+                Assert.Equal("写入成功!", PlcForms.Text(flash, "StateLabel"));
+                written = Project.CmdHexStr;
+            }
+            using (MainForm b = new MainForm())
+            using (ReadPLC read = new ReadPLC())
+            {
+                Project.ProjectForm.Apply();
+                PlcForms.Click(read, "ReadButton_Click");
+                Assert.Equal("读取成功!", PlcForms.Text(read, "StateLabel"));
+                Assert.Equal(new[] { PgmType.Main, PgmType.Sub }, Project.PLCPgmList.Cast<PLCProgram>().Select(p => p.Type).ToArray());
+                Assert.True(Project.GetCmdHexStr());
+                Assert.Contains("ROR D000 K4\n", Project.CmdListStr);
+                Assert.Equal(written, Project.CmdHexStr);
+            }
+        }
+    }
+}
