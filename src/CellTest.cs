@@ -67,10 +67,10 @@ namespace TelmeRel
                     pos = 3072;
                     break;
                 case 'M':
-                    // M8000 and above use a separate base; below that the index is the offset
-                    // itself.
+                    // M8000 and above start at 3584 (M8000 is 3584, as AddMonitor computes); below
+                    // that the index is the offset itself.
                     if (index >= 8000)
-                        pos = 3584;
+                        pos = 3584 - 8000;
                     else
                         pos = 0;
                     
@@ -172,6 +172,7 @@ namespace TelmeRel
             string str_index = cellname.Substring(1,cellname.Length - 1);
             cell = cellname[0];
             index = 0;
+            int number = 0;
             try
             {
                 // X and Y indices are octal, so "X8" fails to parse and is rejected; other letters
@@ -180,6 +181,7 @@ namespace TelmeRel
                     index = Convert.ToInt32(str_index, 8);
                 else
                     index = Convert.ToInt32(str_index);
+                number = Convert.ToInt32(str_index);
             }
             catch
             {
@@ -188,10 +190,11 @@ namespace TelmeRel
 
             bool isin = false;
             // The name is only valid if some configured range with the same leading letter
-            // contains the index; an empty configuration rejects everything.
+            // contains its digits read as decimal (PLCInfo.cfg writes X and Y ranges as the
+            // octal digits, e.g. X 0-377); an empty configuration rejects everything.
             foreach (VariableConfig cfg in Project.VariableConfigArray)
             {
-                if (cfg.Name[0] == cell && index >= cfg.Start && index <= cfg.End)
+                if (cfg.Name[0] == cell && number >= cfg.Start && number <= cfg.End)
                 {
                     isin = true;
                     break;
@@ -223,7 +226,7 @@ namespace TelmeRel
                     break;
                 case 'M':
                     if (index >= 8000)
-                        pos = 3584;
+                        pos = 3584 - 8000;
                     else
                         pos = 0;
                     break;
@@ -347,7 +350,11 @@ namespace TelmeRel
                         pos = 3072;
                     break;
                 case 'D':
-                    pos = 16384;
+                    // D8000 and above lie at 3584 + 2*(n-8000), as AddMonitor computes.
+                    if (index >= 8000)
+                        pos = 3584 - 2 * 8000;
+                    else
+                        pos = 16384;
                     break;
                 case 'V':
                     pos = 3946;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using TelmeRel.PLC;
@@ -44,6 +45,23 @@ namespace TelmeRel.Tests
 
         private string Cell(int row, int col) { return List.Items[row].SubItems[col].Text; }
 
+        /// <summary>Runs a handler that shows a message box, closes the box and returns its text.</summary>
+        private static string Message(Action handler)
+        {
+            string text = null;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box != null) { text = (string)Get(box, "msgbox_text"); box.Close(); }
+                };
+                timer.Start();
+                handler();
+            }
+            return text;
+        }
+
         private void Test(string box, string name, string button)
         {
             ((ComboBox)Get(test, box)).Text = name;
@@ -64,6 +82,33 @@ namespace TelmeRel.Tests
             Assert.Equal("ON", Cell(1, 2));
             Assert.Equal("OFF", Cell(2, 2));
             Assert.Equal(new[] { "0", "OFF", "OFF" }, new[] { Cell(3, 3), Cell(3, 4), Cell(3, 5) });
+        }
+
+        [Fact]
+        public void SpecialRelaysAndRegistersAreForcedWhereTheMonitorReadsThem()
+        {
+            Add("M8002");
+            Add("D8000");
+            Test("位元件名", "M8002", "强制On按钮_Click");
+            ((TextBox)Get(test, "设置值")).Text = "7";
+            Test("字元件名", "D8000", "设置按钮_Click");
+            Do(monitor, "timer1_Tick");
+            Assert.Equal("ON", Cell(0, 2));
+            Assert.Equal("7", Cell(1, 3));
+            Test("位元件名", "M8002", "强制Off按钮_Click");
+            Do(monitor, "timer1_Tick");
+            Assert.Equal("OFF", Cell(0, 2));
+        }
+
+        [Fact]
+        public void BadDeviceNamesGetTheFormsOwnMessage()
+        {
+            Assert.Equal("软元件不正确!", Message(() => Add("Q5")));
+            Assert.Empty(List.Items);
+            Assert.Equal("请输入正确的位元件名", Message(() => Test("位元件名", "Q5", "强制On按钮_Click")));
+            Assert.Equal("请输入正确的位元件名", Message(() => Test("位元件名", "X400", "强制On按钮_Click")));
+            Assert.Equal("请输入正确的字元件名", Message(() => Test("字元件名", "D8256", "设置按钮_Click")));
+            Assert.Empty(((ListView)Get(test, "执行结果ListView")).Items);
         }
     }
 }
