@@ -43,7 +43,7 @@ namespace TelmeRel
 			
 			foreach (Net net in pgm.NetList)
 				foreach(BaseCell cell in net.CellList)
-					if ((cell.Type < 10 && cell.Type != 2) || (cell.Type > 11 && cell.Type < 17))
+					if ((cell.Type < 9 && cell.Type != 2) || (cell.Type > 11 && cell.Type < 17))
 					{
 						// "???" is the placeholder for an element that has no name yet.
 						if (cell.CellName == "???")

@@ -115,13 +115,14 @@ namespace TelmeRel.Tests
                 AddSub(main, "P1");
                 net = (Net)main.CurNetList[0];
                 Contact(main, net, 5, "X002");
+                Click(main, "buttonItem69_Click");
                 Coil(main, net, "buttonItem71_Click", "M000");
 
                 Click(main, "buttonItem56_Click");
-                Assert.Equal("LD X000\nOR X001\nOUT Y000\nMOV K10 D100\nFEND\nLB P1\nLDI X002\nSET M000\nSRET\nEND\n",
+                Assert.Equal("LD X000\nOR X001\nOUT Y000\nMOV K10 D100\nFEND\nLB P1\nLDI X002\nINV\nSET M000\nSRET\nEND\n",
                     main.CL.Controls["richTextBox1"].Text);
                 Assert.Equal("0024" + "0164" + "00C5" + "2800" + "0A800080" + "C8860086" + "1C00" + "01B0"
-                    + "0234" + "00D8" + "1400" + "0F00", Project.CmdHexStr);
+                    + "0234" + "FDFF" + "00D8" + "1400" + "0F00", Project.CmdHexStr);
                 main.CL.Close();
             }
         }
