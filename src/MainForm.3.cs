@@ -858,7 +858,7 @@ namespace TelmeRel
                     buttonItem7_Click(sender, e);
                     // Closing can be cancelled at the save prompt, so the project flag is checked
                     // again before it is reinitialised.
-                    if (Project.IsProjectCreated)
+                    if (!Project.IsProjectCreated)
                     {
                         Project.Init_Project(this);
                         setProjectProperty();
@@ -953,6 +953,8 @@ namespace TelmeRel
                 {
                     // Close the current project, with its save prompt, before loading the new one.
                     buttonItem7_Click(sender, e);
+                    // Cancel at the save prompt keeps the current project open, as in buttonItem4_Click.
+                    if (Project.IsProjectCreated) return;
 
                     // The path is set before reading because Read_Project_Info uses Project.Path.
                     // A result of 0 means the read succeeded.
@@ -1003,6 +1005,7 @@ namespace TelmeRel
                 Project.Path = dlgSaveFile.FileName;
                 System.Console.WriteLine(Project.Path);
                 Project.Save_Project_Info();
+                Project.IsNeedSave = false;
                 setProjectProperty();
 
 

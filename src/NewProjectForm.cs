@@ -96,6 +96,8 @@ namespace TelmeRel
 				Project.IsNeedSave = true;
 				return;
 			}
+			// A failed open leaves its file in Path; a new project has none until its first save.
+			Project.Path = "";
 			Project.IsProjectCreated = true;
 			Main.setProjectProperty();
 			Main.TabsContainer.Visible = true;
