@@ -422,7 +422,7 @@ namespace TelmeRel
                             int.TryParse(Arr_name[1],out num) &&num >= start && num <= end) == true)
                         {
                             ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmName = e.Label;
-                            ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmComment = num.ToString();
+                            ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmComment = "P" + num.ToString();
                             
                             //重命名CurPgm.TabPage
                             TabsContainer.Items[e.Node.Index + 1].Name = e.Label;

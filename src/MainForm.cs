@@ -375,6 +375,8 @@ namespace TelmeRel
 			this.CTBList.RemoveAt(index);
 			this.PanelList.RemoveAt(index);
 			this.ContainList.RemoveAt(index);
+			this.PDCList.RemoveAt(index);
+			this.TabsContainer.SelectedDockTab = 0;
 			// If slot 0 is already shown, SwitchWindow returns at once.
 			SwitchWindow(0);
 			return;
