@@ -897,7 +897,7 @@ namespace TelmeRel
                     PaintPLC.PaintFcs(CurFcsCell, g);//高亮显示焦点列项
                     g.Dispose();
                     SetIconButton();
-                    panelDockContainer2.Focus();
+                    ((PanelDockContainer)PDCList[CurPgmPos]).Focus();
 
                 }
                 else if (e.KeyCode == Keys.Return && CurFcsCell.Type == (int)CellType.FunType)//若按下回车

@@ -407,7 +407,7 @@ namespace TelmeRel
 			else if( oldValue - e.Delta >= pdc.VerticalScroll.Maximum ) pdc.VerticalScroll.Value = pdc.VerticalScroll.Maximum;
 			else pdc.VerticalScroll.Value -= e.Delta;
 
-			if( pdc.VerticalScroll.Value != oldValue ) return;
+			if( pdc.VerticalScroll.Value == oldValue ) return;
 
 			pdc.Refresh();
 			pdc.Invalidate();
@@ -565,7 +565,7 @@ namespace TelmeRel
 			PaintPLC.PaintFcs(CurFcsCell, g);
 			g.Dispose();
 			SetIconButton();
-			this.panelDockContainer2.Focus();
+			((PanelDockContainer)this.PDCList[CurPgmPos]).Focus();
 			this.KeyPreview = true;
 		}
 
