@@ -422,7 +422,7 @@ namespace TelmeRel
                             int.TryParse(Arr_name[1],out num) &&num >= start && num <= end) == true)
                         {
                             ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmName = e.Label;
-                            ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmComment = num.ToString();
+                            ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmComment = "P" + num.ToString();
                             
                             //重命名CurPgm.TabPage
                             TabsContainer.Items[e.Node.Index + 1].Name = e.Label;
@@ -897,7 +897,7 @@ namespace TelmeRel
                     PaintPLC.PaintFcs(CurFcsCell, g);//高亮显示焦点列项
                     g.Dispose();
                     SetIconButton();
-                    panelDockContainer2.Focus();
+                    ((PanelDockContainer)PDCList[CurPgmPos]).Focus();
 
                 }
                 else if (e.KeyCode == Keys.Return && CurFcsCell.Type == (int)CellType.FunType)//若按下回车
