@@ -734,6 +734,7 @@ namespace TelmeRel
 
             // The whole program list is replaced. Index 0 is always the main program, and windows
             // are created only for entries from index 1, matching the tab order used elsewhere.
+            Clear_Windows();               //去掉原有子程序和中断程序的窗口
             Project.PLCPgmList = fullpg;   //重置程序表
             Update_Sub_Program_Tree();     //重置项目管理器
             CurFcsCell = null;             //根据监控结果，重置这些相关的操作信息
@@ -745,6 +746,8 @@ namespace TelmeRel
             {
                 CreateWindow(i);   //按照子程序的数量创建Window对象
             }
+            TabsContainer.Items[0].Visible = true;   //Clear_Windows 隐藏了主程序页
+            TabsContainer.SelectedDockTab = 0;
             PaintPLC.SetPaintPanel(CurNetList, CurPanel);
             Graphics g = CurPanel.CreateGraphics();
             PaintPLC.PaintAll(CurNetList, CurPanel.Width, CurPanel.Height, g);

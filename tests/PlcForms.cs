@@ -17,7 +17,7 @@ namespace TelmeRel.Tests
             return ((Control)form.GetType().GetField(control, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Text;
         }
 
-        /// <summary>A new project whose main program and sub-program P1 hold these listings.</summary>
+        /// <summary>A new project whose main program and sub-program P1 (with its page) hold these listings.</summary>
         public static MainForm Project2(string main, string sub)
         {
             MainForm form = new MainForm();
@@ -27,6 +27,7 @@ namespace TelmeRel.Tests
             p1.Type = PgmType.Sub;
             p1.NetList = Nets(sub);
             Project.PLCPgmList.Add(p1);
+            form.CreateWindow(1);
             return form;
         }
 

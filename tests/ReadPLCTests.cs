@@ -34,5 +34,23 @@ namespace TelmeRel.Tests
                 Assert.Equal(written, Project.CmdHexStr);
             }
         }
+
+        /// <summary>Reading into the open project replaces its sub-program pages with the ones read.</summary>
+        [Fact]
+        public void ReadIntoAProjectWithASubProgramReplacesItsPages()
+        {
+            PlcLink.Open();
+            using (MainForm a = PlcForms.Project2("LD X000\nCALL P1\n", "LD X001\nOUT Y001\n"))
+            using (FlashPLC flash = new FlashPLC())
+            using (ReadPLC read = new ReadPLC())
+            {
+                PlcForms.Click(flash, "FlashButton_Click");
+                a.TabsContainer.SelectedDockTab = 1;
+                PlcForms.Click(read, "ReadButton_Click");
+                Assert.Equal(Project.PLCPgmList.Count, a.TabsContainer.Items.Count);
+                a.TabsContainer.SelectedDockTab = 1;
+                Assert.Same(Project.PLCPgmList[1], a.CurPgm);
+            }
+        }
     }
 }
