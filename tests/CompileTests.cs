@@ -9,12 +9,6 @@ namespace TelmeRel.Tests
     /// <summary>调试 > 编译程序 and 代码生成; ladders are built with the toolbar handlers' own calls.</summary>
     public class CompileTests
     {
-        static void Click(object target, string handler)
-        {
-            target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(target, new object[] { null, EventArgs.Empty });
-        }
-
         static MainForm NewProject()
         {
             MainForm main = new MainForm();
@@ -24,7 +18,7 @@ namespace TelmeRel.Tests
 
         static Net AddNet(MainForm main)
         {
-            Click(main, "buttonItem58_Click");
+            PlcForms.Click(main, "buttonItem58_Click");
             return (Net)main.CurNetList[main.CurNetList.Count - 1];
         }
 
@@ -47,7 +41,7 @@ namespace TelmeRel.Tests
         static BaseCell Coil(MainForm main, Net net, string handler, string name)
         {
             FocusOutput(main, net);
-            Click(main, handler);
+            PlcForms.Click(main, handler);
             main.CurFcsCell.CellName = name;
             return main.CurFcsCell;
         }
@@ -59,7 +53,7 @@ namespace TelmeRel.Tests
                 .SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>())
                 .First(n => n.Text == cmd);
             FocusOutput(main, net);
-            Click(main, "ManagerTreeView_DoubleClick");
+            PlcForms.Click(main, "ManagerTreeView_DoubleClick");
             FunCell fun = (FunCell)main.CurFcsCell;
             for (int i = 0; i < ops.Length; i++)
                 if (i < fun.SrcCount) fun.SrcList[i] = ops[i]; else fun.DstList[i - fun.SrcCount] = ops[i];
@@ -68,7 +62,7 @@ namespace TelmeRel.Tests
 
         static void AddSub(MainForm main, string label)
         {
-            Click(new SubPgmForm(main, PgmType.Sub, label, 0), "button1_Click");
+            PlcForms.Click(new SubPgmForm(main, PgmType.Sub, label, 0), "button1_Click");
         }
 
         [Fact]
@@ -84,17 +78,17 @@ namespace TelmeRel.Tests
                 Coil(main, (Net)main.CurNetList[0], "buttonItem64_Click", "Y001");
                 main.TabsContainer.SelectedDockTab = 0;
 
-                Click(main, "buttonItem72_Click");
+                PlcForms.Click(main, "buttonItem72_Click");
                 ListView list = (ListView)main.CF.Controls["ResultListView"];
                 Assert.Equal(3, list.Items.Count);
                 Assert.Equal("SUB:P1  Net1:行2列1  没有指明元件类型;", list.Items[1].SubItems[1].Text);
                 list.Items[1].Selected = true;
-                Click(main.CF, "ResultListView_DoubleClick");
+                PlcForms.Click(main.CF, "ResultListView_DoubleClick");
                 Assert.Equal(1, main.CurPgmPos);
                 Assert.Same(unnamed, main.CurFcsCell);
 
                 unnamed.CellName = "X001";
-                Click(main, "buttonItem46_Click");
+                PlcForms.Click(main, "buttonItem46_Click");
                 list = (ListView)main.CF.Controls["ResultListView"];
                 Assert.Equal("编译完成,共0个错误!", list.Items.Cast<ListViewItem>().Last().SubItems[1].Text);
                 main.CF.Close();
@@ -115,10 +109,10 @@ namespace TelmeRel.Tests
                 AddSub(main, "P1");
                 net = (Net)main.CurNetList[0];
                 Contact(main, net, 5, "X002");
-                Click(main, "buttonItem69_Click");
+                PlcForms.Click(main, "buttonItem69_Click");
                 Coil(main, net, "buttonItem71_Click", "M000");
 
-                Click(main, "buttonItem56_Click");
+                PlcForms.Click(main, "buttonItem56_Click");
                 Assert.Equal("LD X000\nOR X001\nOUT Y000\nMOV K10 D100\nFEND\nLB P1\nLDI X002\nINV\nSET M000\nSRET\nEND\n",
                     main.CL.Controls["richTextBox1"].Text);
                 Assert.Equal("0024" + "0164" + "00C5" + "2800" + "0A800080" + "C8860086" + "1C00" + "01B0"

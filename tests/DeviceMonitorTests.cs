@@ -29,7 +29,6 @@ namespace TelmeRel.Tests
 
         private static object Get(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
 
-        private static void Do(object o, string handler) { o.GetType().GetMethod(handler, Any).Invoke(o, new object[] { o, EventArgs.Empty }); }
 
         /// <summary>What the window's 登陆 button opens: AddMonitor on its lists and view, then 登陆.</summary>
         private void Add(string name)
@@ -37,7 +36,7 @@ namespace TelmeRel.Tests
             using (AddMonitor add = new AddMonitor((ArrayList)Get(monitor, "ByteCells"), (ArrayList)Get(monitor, "BitCells"), List))
             {
                 ((TextBox)Get(add, "textBox1")).Text = name;
-                Do(add, "button1_Click");
+                PlcForms.Click(add, "button1_Click");
             }
         }
 
@@ -65,7 +64,7 @@ namespace TelmeRel.Tests
         private void Test(string box, string name, string button)
         {
             ((ComboBox)Get(test, box)).Text = name;
-            Do(test, button);
+            PlcForms.Click(test, button);
         }
 
         [Fact]
@@ -76,7 +75,7 @@ namespace TelmeRel.Tests
             Test("字元件名", "D0", "设置按钮_Click");
             Test("位元件名", "X0", "强制On按钮_Click");
 
-            Do(monitor, "timer1_Tick");
+            PlcForms.Click(monitor, "timer1_Tick");
             Assert.Equal(new[] { "D0000", "X0000", "Y0001", "T0000" }, new[] { Cell(0, 1), Cell(1, 1), Cell(2, 1), Cell(3, 1) });
             Assert.Equal("123", Cell(0, 3));
             Assert.Equal("ON", Cell(1, 2));
@@ -92,11 +91,11 @@ namespace TelmeRel.Tests
             Test("位元件名", "M8002", "强制On按钮_Click");
             ((TextBox)Get(test, "设置值")).Text = "7";
             Test("字元件名", "D8000", "设置按钮_Click");
-            Do(monitor, "timer1_Tick");
+            PlcForms.Click(monitor, "timer1_Tick");
             Assert.Equal("ON", Cell(0, 2));
             Assert.Equal("7", Cell(1, 3));
             Test("位元件名", "M8002", "强制Off按钮_Click");
-            Do(monitor, "timer1_Tick");
+            PlcForms.Click(monitor, "timer1_Tick");
             Assert.Equal("OFF", Cell(0, 2));
         }
 

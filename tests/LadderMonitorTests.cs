@@ -30,14 +30,13 @@ namespace TelmeRel.Tests
 
         private static object Get(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
 
-        private static void Do(object o, string handler) { o.GetType().GetMethod(handler, Any).Invoke(o, new object[] { o, EventArgs.Empty }); }
 
         /// <summary>Types a name (and a value) into the device test and clicks a button; returns the result column.</summary>
         private string Send(string button, string name, string value = null)
         {
             ((ComboBox)Get(test, value == null ? "位元件名" : "字元件名")).Text = name;
             if (value != null) ((TextBox)Get(test, "设置值")).Text = value;
-            Do(test, button);
+            PlcForms.Click(test, button);
             ListView results = (ListView)Get(test, "执行结果ListView");
             return results.Items[results.Items.Count - 1].SubItems[2].Text;
         }
@@ -61,7 +60,7 @@ namespace TelmeRel.Tests
             FunCell mov = nets.Cast<Net>().SelectMany(n => n.CellList.OfType<FunCell>()).First();
             Assert.Equal("成功", Send("强制Off按钮_Click", "X0"));
 
-            Do(main, "buttonItem61_Click");
+            PlcForms.Click(main, "buttonItem61_Click");
             Assert.True(MonitorAll.MonitorState);
             WaitFor(() => x0.MonState == 1);
             Assert.Equal("成功", Send("强制On按钮_Click", "X0"));
@@ -70,7 +69,7 @@ namespace TelmeRel.Tests
             Assert.Equal("N", mov.SrcVList[0]);
             Assert.False(((DevComponents.DotNetBar.ButtonItem)Get(main, "buttonItem61")).Enabled);
 
-            Do(main, "buttonItem62_Click");
+            PlcForms.Click(main, "buttonItem62_Click");
             Assert.Equal(1, main.CurModem);
             Assert.True(((DevComponents.DotNetBar.ButtonItem)Get(main, "buttonItem61")).Enabled);
             Assert.Equal(1, x0.MonState);

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace TelmeRel.Tests
 {
-    /// <summary>The PLC-menu forms' private handlers, invoked as their buttons do.</summary>
+    /// <summary>The forms' private handlers, invoked as their buttons do, and a PLC test project.</summary>
     static class PlcForms
     {
         public static void Click(Form form, string handler)
