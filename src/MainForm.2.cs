@@ -195,7 +195,7 @@ namespace TelmeRel
                     this.DeleteMenuItem.Enabled = false;
                     this.InsertStripMenuItem.Enabled = true;
                 }
-                else if (this.CurFcsCell.Type >= 12)
+                else if (this.CurFcsCell.Type >= 12 && this.CurFcsCell.Type != 17)
                 {
                     this.buttonItem2.Enabled = false;
                     this.buttonItem55.Enabled = false;
@@ -489,6 +489,8 @@ namespace TelmeRel
                 this.InsertStripMenuItem.Enabled = false;
                 this.buttonItem48.Enabled = false;
                 this.buttonItem21.Enabled = false;
+                this.buttonItem49.Enabled = false;
+                this.buttonItem22.Enabled = false;
             }
         }
     }

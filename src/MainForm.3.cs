@@ -574,6 +574,8 @@ namespace TelmeRel
 
             else //粘贴的是除了输出结点外的其他结点
             {
+                // At the column limit nothing is pasted, as in AddAndCell.
+                if (AOV.CanAddCas(CurFcsCell.PrntNet, CurFcsCell) == 0) { MessageBox.Show("网络最大列数10!"); return; }
                 EditCurPos = (EditCurPos + 1) % 10;
                 if (VacateLen < 10) VacateLen = VacateLen + 1;
                 RedoLen = 0;
@@ -1031,14 +1033,16 @@ namespace TelmeRel
 
         private void buttonItem7_Click(object sender, System.EventArgs e)
         {
-            // Yes saves through the normal save path, which may itself ask for a file. No discards
-            // the changes, and Cancel leaves the project open and untouched.
+            // Yes saves through the normal save path, which may itself ask for a file; cancelling
+            // that file dialog saves nothing and leaves the project open. No discards the changes,
+            // and Cancel leaves the project open and untouched.
             if (Project.IsNeedSave && Project.IsProjectCreated)
             {
                 DialogResult rest = MessageBox.Show("项目已被修改，是否进行存储？", "示例PLC", MessageBoxButtons.YesNoCancel);
                 if (rest == DialogResult.Yes)
                 {
                     buttonItem38_Click(sender, e);
+                    if (Project.IsNeedSave) return;
                 }
                 if (rest == DialogResult.Cancel)
                 {

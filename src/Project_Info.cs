@@ -143,7 +143,7 @@ namespace TelmeRel
                 if (cmd_tips.CmdName.CompareTo(cmdName) == 0) break;
             }
 
-            if (cmd_tips == null) return "???";
+            if (cmd_tips == null || i == CmdTipsArray.Count) return "???";
 
             name = name.Trim();
             if (name.Length == 0) return "???";
@@ -194,11 +194,13 @@ namespace TelmeRel
         static public int Read_Project_Info()
         {
 
+            FileStream source = null;
             try
             {
-                FileStream source = new FileStream(Path, FileMode.Open, FileAccess.Read);
+                source = new FileStream(Path, FileMode.Open, FileAccess.Read);
 
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new ProjectBinder();   //只读入工程文件自己的类型
 
                 //从文件中依次读入工程基本信息
                 PLC_Category = bf.Deserialize(source) as string;
@@ -226,6 +228,7 @@ namespace TelmeRel
             }
             catch (Exception e)
             {
+                if (source != null) source.Close();
                 Console.WriteLine(e.ToString());
                 MessageBox.Show("读入文件出错，请检查是否为毅天PLC文件，再重新打开！！");
                 return 1;
@@ -658,7 +661,10 @@ namespace TelmeRel
                 }
             }
             if (redline == null)
+            {
+                sr.Close();
                 return null;
+            }
 
             //查找 FunBlockArray 标题行
             while ((redline = sr.ReadLine()) != null)
@@ -669,7 +675,10 @@ namespace TelmeRel
                 }
             }
             if (redline == null)
+            {
+                sr.Close();
                 return null;
+            }
 
             //查找类型type标题行
             while ((redline = sr.ReadLine()) != null)
@@ -680,7 +689,10 @@ namespace TelmeRel
                 }
             }
             if (redline == null)
+            {
+                sr.Close();
                 return null;
+            }
 
             //忽略一行
             string redline2;
@@ -695,7 +707,10 @@ namespace TelmeRel
                 }
             }
             if (redline == null)
+            {
+                sr.Close();
                 return null;
+            }
 
 
             FunBlock item = new FunBlock();
@@ -950,6 +965,7 @@ namespace TelmeRel
                 item.DstList.Add(preOp);
             }
 
+            sr.Close();
             return item;
         }
 
@@ -1130,6 +1146,20 @@ namespace TelmeRel
         }
     }
     #endregion
+    /// <summary>
+    /// 工程文件只能读入本程序自己的类型及其保存的 ArrayList、string；其它类型的文件被拒绝。
+    /// </summary>
+    class ProjectBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type t = Type.GetType(typeName + ", " + assemblyName);
+            while (t != null && t.IsArray) t = t.GetElementType();
+            if (t == null || (t.Assembly != typeof(ProjectBinder).Assembly && t != typeof(ArrayList) && t != typeof(string)))
+                throw new System.Runtime.Serialization.SerializationException("不是工程文件的类型: " + typeName);
+            return Type.GetType(typeName + ", " + assemblyName);
+        }
+    }
     #region 编辑操作类
     [Serializable]
     public class EditOP

@@ -185,6 +185,14 @@ namespace TelmeRel.Tests
             Assert.Equal(10, last.Col);
             Assert.Equal(1, AOV.AddCascade(net, new BaseCell(4, last.Row, last.Col, net), last));
             Assert.Equal(12, net.CellList.Count);
+
+            // Pasting a copied contact there is refused too: focus, undo history and copy stay.
+            Do("buttonItem52_Click");
+            int undo = (int)Field("VacateLen");
+            Assert.Single(ProjectFileTests.Answer(() => Do("buttonItem53_Click"), DialogResult.OK));
+            Assert.Same(last, main.CurFcsCell);
+            Assert.Equal(undo, (int)Field("VacateLen"));
+            Assert.NotNull(Field("CurPstCell"));
         }
 
         [Fact]
@@ -194,6 +202,15 @@ namespace TelmeRel.Tests
             Assert.False(((ButtonItem)Field("buttonItem53")).Enabled);
             Do("buttonItem52_Click");
             Assert.True(((ButtonItem)Field("buttonItem53")).Enabled);
+
+            // A function block takes no paste and no coil, whatever is copied.
+            main.ManagerTreeView.SelectedNode = main.ManagerTreeView.Nodes.Cast<TreeNode>()
+                .SelectMany(n => n.Nodes.Cast<TreeNode>()).SelectMany(n => n.Nodes.Cast<TreeNode>()).First(n => n.Text == "MOV");
+            Click(12, 2);
+            Do("ManagerTreeView_DoubleClick");
+            Assert.Equal(17, main.CurFcsCell.Type);
+            Assert.False(((ButtonItem)Field("buttonItem53")).Enabled);
+            Assert.False(((ButtonItem)Field("buttonItem64")).Enabled);
         }
     }
 }

@@ -50,6 +50,9 @@ namespace TelmeRel.Tests
         [Fact]
         public void ForcedContactAndWrittenWordShowOnTheMonitoredLadder()
         {
+            ProjectFileTests.Click(main, 1, 2);
+            main.AddAndCell(4);
+            PlcForms.Click(main, "buttonItem48_Click");   // an undone edit leaves redo on
             ArrayList nets = new ArrayList();
             Cmdlst2FD.BeginConvert();
             Cmdlst2FD.DoConvert("LD X0\nOUT Y0\nLD M8000\nMOV K10 D0");
@@ -68,6 +71,7 @@ namespace TelmeRel.Tests
             WaitFor(() => x0.MonState == 2 && (string)mov.DstVList[0] == "55");
             Assert.Equal("N", mov.SrcVList[0]);
             Assert.False(((DevComponents.DotNetBar.ButtonItem)Get(main, "buttonItem61")).Enabled);
+            Assert.False(((DevComponents.DotNetBar.ButtonItem)Get(main, "buttonItem49")).Enabled);
 
             PlcForms.Click(main, "buttonItem62_Click");
             Assert.Equal(1, main.CurModem);

@@ -128,6 +128,23 @@ namespace TelmeRel.Tests
         }
 
         [Fact]
+        public void ProjectFileHoldingAnotherTypeIsRefused()
+        {
+            string path = Path.GetTempFileName();
+            using (new MainForm())
+            {
+                Project.Path = path;
+                Project.VariableCommentsArray.Add(new Version(1, 0));
+                Project.Save_Project_Info();
+                Project.VariableCommentsArray.RemoveAt(Project.VariableCommentsArray.Count - 1);
+                int result = 0;
+                Assert.Single(Answer(() => result = Project.Read_Project_Info(), DialogResult.OK));
+                Assert.Equal(1, result);
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void CancelAtTheSavePromptKeepsTheModifiedProject()
         {
             using (MainForm main = NewProject())
@@ -140,6 +157,10 @@ namespace TelmeRel.Tests
                 Assert.Equal(2, Answer(() => Call(main, "buttonItem4_Click", main, EventArgs.Empty), DialogResult.OK, DialogResult.Cancel).Length);
                 Assert.True(Project.IsProjectCreated);
                 Assert.Equal("X000", ((Net)main.CurNetList[0]).CellList.Cast<BaseCell>().First(c => c.Type == 4).CellName);
+
+                // Yes at the save prompt, then Cancel in the file dialog of a never-saved project.
+                Assert.Equal(2, Answer(() => Call(main, "buttonItem7_Click", main, EventArgs.Empty), DialogResult.Yes).Length);
+                Assert.True(Project.IsProjectCreated);
 
                 Answer(() => Call(main, "buttonItem7_Click", main, EventArgs.Empty), DialogResult.No);
                 Assert.False(Project.IsProjectCreated);
