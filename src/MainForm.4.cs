@@ -54,6 +54,9 @@ namespace TelmeRel
                 this.buttonItem45.Enabled = false; //更改指令不可使用
                 this.buttonItem46.Enabled = false; //检查程序不可使用
                 this.buttonItem32.Enabled = false;  //编辑注释不可使用
+                this.buttonItem61.Enabled = false;  //监视不可用
+                this.buttonItem5.Enabled = false;  //监视不可用
+                this.buttonItem11.Enabled = false; //软元件测试不可用
                 setProgramTitle();    //设置窗口标题栏
 
                 // -1 marks that no page is open, so the next tab change skips saving state into a
@@ -263,9 +266,10 @@ namespace TelmeRel
         }
         private void timer1_Tick(object sender, EventArgs e)
         {
-            // The timer is stopped first so the tick runs once. It reopens label editing on the
-            // selected node after a name was rejected.
+            // The timer is stopped and its handler removed first so the tick runs once. It reopens
+            // label editing on the selected node after a name was rejected.
             timer1.Enabled = false;
+            timer1.Tick -= new System.EventHandler(this.timer1_Tick);
             if(ManagerTreeView.SelectedNode != null)
             {
                 ManagerTreeView.LabelEdit = true;
@@ -322,7 +326,7 @@ namespace TelmeRel
             }
             // For an unknown category the method returns before touching the tree, which keeps its
             // old contents.
-            if (bufstring == null) return;
+            if (bufstring == null) { sr.Close(); return; }
             while ((bufstring = sr.ReadLine()) != null)
             {
                     if (bufstring.CompareTo("FunBlockCfg:") == 0) break;
@@ -357,6 +361,7 @@ namespace TelmeRel
                         }
                     }
                     plcTreeView.Expand();
+                    sr.Close();
         }
         #endregion
         #region 软元件编辑区
@@ -415,18 +420,20 @@ namespace TelmeRel
                         //改变网络表结点的子程序名称
                         int num ;
                         // Splitting "SUB:P13" on 'P' gives ["SUB:", "13"]; a second 'P' anywhere
-                        // gives more parts, and the name fails. Node index + 1 is the program
-                        // index because the main program sits at 0. The tab at the same index is
-                        // renamed to match.
-                        if ((Arr_name.Length == 2 && Arr_name[0] == "SUB:" && 
+                        // gives more parts, and the name fails. The program is the one whose name
+                        // the node still shows, wherever interrupts sit in the list; only a
+                        // sub-program takes a SUB:P? name. The tab at the same index is renamed.
+                        int pos = 0;
+                        while (((PLCProgram)Project.PLCPgmList[pos]).PgmName != e.Node.Text) pos++;
+                        if ((((PLCProgram)Project.PLCPgmList[pos]).Type == PgmType.Sub && Arr_name.Length == 2 && Arr_name[0] == "SUB:" && 
                             int.TryParse(Arr_name[1],out num) &&num >= start && num <= end) == true)
                         {
-                            ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmName = e.Label;
-                            ((PLCProgram)(Project.PLCPgmList[e.Node.Index + 1])).PgmComment = "P" + num.ToString();
+                            ((PLCProgram)(Project.PLCPgmList[pos])).PgmName = e.Label;
+                            ((PLCProgram)(Project.PLCPgmList[pos])).PgmComment = "P" + num.ToString();
                             
                             //重命名CurPgm.TabPage
-                            TabsContainer.Items[e.Node.Index + 1].Name = e.Label;
-                            TabsContainer.Items[e.Node.Index + 1].Text = e.Label;
+                            TabsContainer.Items[pos].Name = e.Label;
+                            TabsContainer.Items[pos].Text = e.Label;
                         }
                         else
                        {
@@ -682,13 +689,13 @@ namespace TelmeRel
             Cmdlst2FD.EndConvert(pgtemp);
             AOV.ResetNetList(pgtemp);
             p.NetList = pgtemp;
-            while (begin > 0)
+            while (begin > 0 && begin < cmdstr.Length)
             {
                 end = cmdstr.IndexOf("\n", begin + 1);
                 // Each section after FEND starts with a line like "LB P1": two letters, a space,
                 // then the label. A label starting with 'P' is a subroutine whose body ends at
                 // SRET; any other label is an interrupt whose body ends at IRET. The loop stops at
-                // the first line not starting with "LB".
+                // the first line not starting with "LB", or at the end of the text.
                 beginstr = cmdstr.Substring(begin, end - begin);
                 tempstr = beginstr.Substring(0, 2);
                 if (tempstr.CompareTo("LB") == 0)
@@ -931,6 +938,7 @@ namespace TelmeRel
                         PaintPLC.PaintFcs(CurFcsCell, g);
                         g.Dispose();
                     }
+                    fd.Dispose();
                     SetIconButton();
                 }
             }

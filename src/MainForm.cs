@@ -322,7 +322,7 @@ namespace TelmeRel
 			panel.Name = pgm.PgmName;
 			panel.Size = new System.Drawing.Size(955, 646);
 			panel.TabIndex = 0;
-			panel.DoubleClick += new EventHandler(this.PaintPanel_DoubleClick);
+			panel.MouseDoubleClick += new MouseEventHandler(this.MainPanel_MouseDoubleClick);
 			panel.Paint += new PaintEventHandler(this.PaintPanel_Paint);
 			panel.MouseClick += new MouseEventHandler(this.PaintPanel_MouseClick);
 			panel.ContextMenuStrip = PanelContextMenuStrip;
@@ -345,9 +345,9 @@ namespace TelmeRel
 
 			DockContainerItem dci = new DockContainerItem();
 			dci.Control = pdc;
-			// The path is resolved against the current directory at call time, not ExeDefaultDir.
+			// The path is resolved against the program folder, which a file dialog does not change.
 			// The Icon constructor throws if the file is absent.
-			String path = System.Environment.CurrentDirectory + @"\source\subprogram.ico" ;
+			String path = this.ExeDefaultDir + @"\source\subprogram.ico" ;
  			Icon ico = new Icon(path);
 			dci.Icon = ico;
 			dci.Name = pgm.PgmName;
@@ -371,6 +371,7 @@ namespace TelmeRel
 			// The main program in slot 0 is never removed.
 			if( index == 0 ) return;
 			this.TabsContainer.Items.RemoveAt(index);
+			this.TabsContainer.Controls.Remove((Control)this.PDCList[index]);
 			this.NTBList.RemoveAt(index);
 			this.CTBList.RemoveAt(index);
 			this.PanelList.RemoveAt(index);
@@ -393,6 +394,8 @@ namespace TelmeRel
 				this.CTBList.RemoveAt(i);
 				this.PanelList.RemoveAt(i);
 				this.ContainList.RemoveAt(i);
+				this.TabsContainer.Controls.Remove((Control)this.PDCList[i]);
+				this.PDCList.RemoveAt(i);
 			}
 			MainProgram.Visible = false;
 		}
@@ -606,6 +609,7 @@ namespace TelmeRel
 					PaintPLC.PaintFcs(CurFcsCell, g);
 					g.Dispose();
 				}
+				fbform.Dispose();
 			}
 			
 			SetIconButton();

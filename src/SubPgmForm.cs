@@ -49,15 +49,16 @@ namespace TelmeRel
         {
             if (Pgm_Type == PgmType.Sub)
             {
-                Regex R = new Regex("^[p,P][1-9]\\d*$");
+                Regex R = new Regex("^[pP][1-9]\\d*$");
                 if (!R.IsMatch(this.PgmName.Text.Trim()))
                 {
                     MessageBox.Show("标号格式不正确，请重新输入");
                     return;
                 }
-                // The regex guarantees at least one digit after the prefix, so Substring(1) always
-                // parses; very long digit strings would overflow int.Parse and throw.
-                if (int.Parse(this.PgmName.Text.Trim().Substring(1)) > 127)
+                // The regex guarantees at least one digit after the prefix, so Substring(1) fails to
+                // parse only when the digits overflow int, which is out of range as well.
+                int num;
+                if (!int.TryParse(this.PgmName.Text.Trim().Substring(1), out num) || num > 127)
                 {
                     MessageBox.Show("标号超出范围，请重新输入");
                     return;
@@ -66,9 +67,9 @@ namespace TelmeRel
 
             if (Pgm_Type == PgmType.Int)
             {
-                Regex R1 = new Regex("^[I,i][0-5]0[0,1]$");
-                Regex R2 = new Regex("^[I,i][6-8][1-9][0-9]$");
-                Regex R3 = new Regex("^[I,i]0[1-6]0$");
+                Regex R1 = new Regex("^[Ii][0-5]0[01]$");
+                Regex R2 = new Regex("^[Ii][6-8][1-9][0-9]$");
+                Regex R3 = new Regex("^[Ii]0[1-6]0$");
                 if (!R1.IsMatch(this.PgmName.Text.Trim()) && !R2.IsMatch(this.PgmName.Text.Trim()) && !R3.IsMatch(this.PgmName.Text.Trim()))
                 {
                     MessageBox.Show("标号输入错误，请重新输入");

@@ -35,6 +35,24 @@ namespace TelmeRel.Tests
             }
         }
 
+        /// <summary>A program read with no END after its last sub-program still comes in whole.</summary>
+        [Fact]
+        public void ProgramEndingWithItsLastSubProgramIsRead()
+        {
+            byte[] buffer = ComPort.PLCPrgm;
+            try
+            {
+                ComPort.PLCPrgm = System.Text.Encoding.ASCII.GetBytes(new Cmdlst2Hex("LD X000\nOUT Y000\nFEND\nLB P1\nLD X001\nOUT Y001\nSRET\n").ToHexFormat());
+                using (MainForm main = new MainForm())
+                {
+                    Project.ProjectForm.Apply();
+                    main.ResetFd();
+                    Assert.Equal(new[] { PgmType.Main, PgmType.Sub }, Project.PLCPgmList.Cast<PLCProgram>().Select(p => p.Type).ToArray());
+                }
+            }
+            finally { ComPort.PLCPrgm = buffer; }
+        }
+
         /// <summary>Reading into the open project replaces its sub-program pages with the ones read.</summary>
         [Fact]
         public void ReadIntoAProjectWithASubProgramReplacesItsPages()

@@ -38,7 +38,11 @@ namespace TelmeRel.Tests
         {
             using (MainForm main = NewProject())
             {
-                Add(main, PgmType.Sub, "p1");
+                // A file dialog may leave another current directory behind.
+                string dir = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = System.IO.Path.GetTempPath();
+                try { Add(main, PgmType.Sub, "p1"); }
+                finally { Environment.CurrentDirectory = dir; }
                 Add(main, PgmType.Int, "I001");
                 Assert.Equal("SUB:P1", Node(main, "子程序").Nodes[0].Text);
                 Assert.Equal("INT:I001", Node(main, "中断程序").Nodes[0].Text);
@@ -73,6 +77,13 @@ namespace TelmeRel.Tests
                 Assert.Equal(new[] { "标号格式不正确，请重新输入" }, Submit(main, PgmType.Sub, 1, "Q9"));
                 Assert.Equal(new[] { "标号超出范围，请重新输入" }, Submit(main, PgmType.Sub, 1, "P128"));
                 Assert.Equal(new[] { "主程序", "SUB:P2", "SUB:P3" }, Names());
+
+                // Editing the tree label of a sub-program that follows an interrupt program.
+                Add(main, PgmType.Int, "I001");
+                Add(main, PgmType.Sub, "P4");
+                Call(main, "ManagerTreeView_AfterLabelEdit", main, new NodeLabelEditEventArgs(Node(main, "子程序").Nodes[2], "SUB:P5"));
+                Assert.Equal(new[] { "主程序", "SUB:P2", "SUB:P3", "INT:I001", "SUB:P5" }, Names());
+                Assert.Equal("SUB:P5", main.TabsContainer.Items[4].Text);
             }
         }
 
