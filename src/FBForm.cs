@@ -49,7 +49,8 @@ namespace TelmeRel
 			// supports them.
 			D32CheckBox.Enabled=FB.IsSptD32;
 			PlusCheckBox.Enabled=FB.IsSptPluse;
-			IOTip=new ToolTip();
+			components=new System.ComponentModel.Container();
+			IOTip=new ToolTip(components);	// Dispose 时随 components 释放
 			IOTip.IsBalloon=true;
 			IOTip.AutoPopDelay=8000;			
 			// button1 sets OK before closing, while button2 closes without setting a result.
@@ -423,7 +424,7 @@ namespace TelmeRel
 						     v2=v2*16+(tt-'a')+10;
 					        else if(tt>='A'&&tt<='F')
 						     v2=v2*16+(tt-'A')+10;						
-						    else break;
+						    else { i1--; break; }
 						    Sum++;
 					  }
 					  if(Sum==0)
@@ -443,12 +444,12 @@ namespace TelmeRel
 					    int Sum=0;
                         while(i1<Len)
 						{
-							// The loop ends on a non-digit already consumed into tt, so the V or Z
-							// checked below is that character, and i1 points past it.
+							// The loop stops on a non-digit, kept in tt with i1 left on it, so the
+							// V or Z checked below is that character.
 							tt=input[i1++];
 							if(tt>='0' && tt <= '9')
 								v2=v2*10+(tt-'0');
-					      else break;
+					      else { i1--; break; }
 					      Sum++;
 						}
 					   if(Sum==0)
@@ -482,6 +483,7 @@ namespace TelmeRel
 						    IsRight=false;
 							continue;
 					 	}					
+						i1++;	// past the V or Z in tt
 						if(tt=='V'||tt=='v')
 						{
 						    ResStr+="V";
@@ -492,7 +494,7 @@ namespace TelmeRel
 								tt=input[i1++];
 								if(tt>='0' && tt <= '9')
 									v2=v2*10+(tt-'0');
-							  	 else break;
+							  	 else { i1--; break; }
 							     Sum++;
 							}
 							if(Sum==0)
@@ -523,7 +525,7 @@ namespace TelmeRel
 								tt=input[i1++];
 								if(tt>='0' && tt <= '9')
 									v2=v2*10+(tt-'0');
-							  	 else break;
+							  	 else { i1--; break; }
                                 Sum++;
 							}
 							if(Sum==0)
