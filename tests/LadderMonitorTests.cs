@@ -74,5 +74,23 @@ namespace TelmeRel.Tests
             Assert.True(((DevComponents.DotNetBar.ButtonItem)Get(main, "buttonItem61")).Enabled);
             Assert.Equal(1, x0.MonState);
         }
+
+        [Fact]
+        public void GroupedInputsAreWatchedFromTheirOctalStart()
+        {
+            ArrayList nets = new ArrayList();
+            Cmdlst2FD.BeginConvert();
+            Cmdlst2FD.DoConvert("LD M8000\nMOV K1X30 D1");
+            Cmdlst2FD.EndConvert(nets);
+            main.CurNetList.Clear();
+            main.CurNetList.AddRange(nets);
+            FunCell mov = nets.Cast<Net>().SelectMany(n => n.CellList.OfType<FunCell>()).First();
+            Assert.Equal("成功", Send("强制On按钮_Click", "X30"));
+
+            // K1X30 is X30..X33, so X30 alone on reads as 1.
+            PlcForms.Click(main, "buttonItem61_Click");
+            try { WaitFor(() => (string)mov.SrcVList[0] == "1"); }
+            finally { PlcForms.Click(main, "buttonItem62_Click"); }
+        }
     }
 }

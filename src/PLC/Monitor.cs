@@ -120,7 +120,7 @@ namespace TelmeRel.PLC
                     // monitored.
                     if (innerpos < str.Length)
                     {
-                        int num = Convert.ToInt32(str.Substring(innerpos + 1));
+                        int num = Convert.ToInt32(str.Substring(innerpos + 1), (subtype == 'X' || subtype == 'Y') ? 8 : 10);
                         int times = Convert.ToInt32(str.Substring(1, innerpos - 1));
                         for (int i = 0; i < times * 4; i++)
                         {
