@@ -313,6 +313,10 @@ namespace TelmeRel
                     set_value = Convert.ToInt32(设置值.Text);
                 else
                     set_value = Convert.ToInt32(设置值.Text, 16);     
+                // A 16-bit value must lie in 0..65535 (four hex digits); a larger or negative one
+                // is refused here like one that does not parse, so no frame goes out without data.
+                if (位数.SelectedItem == (object)"16位整数")
+                    Convert.ToUInt16(set_value);
             }
             catch
             {

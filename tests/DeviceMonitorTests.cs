@@ -100,13 +100,19 @@ namespace TelmeRel.Tests
         }
 
         [Fact]
-        public void BadDeviceNamesGetTheFormsOwnMessage()
+        public void BadDeviceNamesAndValuesGetTheFormsOwnMessage()
         {
             Assert.Equal("软元件不正确!", Message(() => Add("Q5")));
             Assert.Empty(List.Items);
             Assert.Equal("请输入正确的位元件名", Message(() => Test("位元件名", "Q5", "强制On按钮_Click")));
             Assert.Equal("请输入正确的位元件名", Message(() => Test("位元件名", "X400", "强制On按钮_Click")));
             Assert.Equal("请输入正确的字元件名", Message(() => Test("字元件名", "D8256", "设置按钮_Click")));
+            // 16位整数: a value that does not fit in 16 bits is refused like one that does not parse, and nothing is sent.
+            foreach (string value in new[] { "-5", "65536" })
+            {
+                ((TextBox)Get(test, "设置值")).Text = value;
+                Assert.Equal("请输入正确的设置值", Message(() => Test("字元件名", "D0", "设置按钮_Click")));
+            }
             Assert.Empty(((ListView)Get(test, "执行结果ListView")).Items);
         }
     }
