@@ -442,6 +442,7 @@ namespace TelmeRel
                 // The receive side sets reover once rlen bytes arrive; both must be set before
                 // Write so a fast reply is not missed.
                 ComPort.reover = false;
+                ComPort.Buffer.Clear();
                 ComPort.rlen = 1; //设定为希望返回的字节数
                 ComPort.Com.Write(S_buff,0,count);
                 // Waits up to ComPort.time polls of 10 ms each; on timeout the buffer is cleared

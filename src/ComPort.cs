@@ -458,9 +458,10 @@ namespace TelmeRel
         //发送命令
         public	static void SendCmd(int index)
         {
-            // Cleared before writing so a completion flag left from the previous command cannot
-            // satisfy the next wait.
+            // Cleared before writing so a completion flag, or late bytes of a reply that timed out,
+            // left from the previous command cannot satisfy or spoil the next wait.
             reover = false;
+            Buffer.Clear();
             // rlen must be set before the write, because the receive handler may complete on
             // another thread as soon as bytes arrive.
             rlen = RspTable[index].rsplen;
@@ -692,6 +693,7 @@ return true;
         public	static Boolean MonitorAddr(byte[] buf, int len)
         {
             reover=false;
+            Buffer.Clear();
 	// A monitor frame expects a one-byte acknowledge, 0x06.
 	rlen=1;
 	Com.Write(buf,0,len);
@@ -727,6 +729,7 @@ return true;
                 byte[] mbuf = (byte[])sbuflist[i];
                 int len = (int)rtlenlist[i];
                 reover = false;
+                Buffer.Clear();
                 rlen = len;
                 // Every frame is sent as exactly 13 bytes, whatever the array length.
                 Com.Write(mbuf, 0, 13);
@@ -754,6 +757,7 @@ return true;
         public	static Boolean ReadMtRslt(byte[] sbuf, ref byte[] result, int rtlen)
         {
 	reover=false;
+	Buffer.Clear();
 	rlen=rtlen;							
 	Com.Write(sbuf,0,13);
 	int i;
@@ -924,6 +928,7 @@ return true;
             CalCheck(mbuf, 1, i);
 	//发送读数据命令
             reover = false;
+            Buffer.Clear();
             // Each data byte arrives as two ASCII hex characters, plus STX, ETX and two checksum
             // characters; for nbyte = 0x40 that is 64*2 + 4 = 132 bytes.
             rlen = nbyte*2 + 4;
@@ -967,6 +972,7 @@ return true;
             CalCheck(mbuf, 1, i);
 	//发送读数据命令
             reover = false;
+            Buffer.Clear();
             rlen = nbyte * 2 + 4;
             Com.Write(mbuf,0,i+2);
 
@@ -1018,6 +1024,7 @@ return true;
                     mbuf[i++] = pgm[j];
             mbuf[i++] = 0x03; CalCheck(mbuf, 1, i);
             reover = false;
+            Buffer.Clear();
            rlen = 1;
             // Only sends the frame; the caller waits for the single acknowledge byte, for example
             // with CheckFlash.
