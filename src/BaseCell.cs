@@ -219,6 +219,7 @@ namespace TelmeRel
                             py = (int) ((y + 60) - commentFont.GetHeight());
                             g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                         }
+                        font.Dispose(); commentFont.Dispose();
                         return;
                     }
                 // Type 5 is the same contact with a diagonal stroke across it, which is drawn by
@@ -276,6 +277,7 @@ namespace TelmeRel
                             py = (int) ((y + 60) - commentFont.GetHeight());
                             g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                         }
+                        font.Dispose(); commentFont.Dispose();
                         return;
                     }
                 // Type 9 is a wire crossed by a red diagonal. It ignores MonState and has no name
@@ -351,6 +353,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
                 // Type 6 is a contact with an upward arrow in its middle, used for a rising edge.
@@ -406,6 +409,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
                 // Type 7 is the downward-arrow counterpart of type 6, for a falling edge.
@@ -460,6 +464,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
                 // Type 12 is the OUT coil. Output cells draw their own lead-in wire across the
@@ -532,6 +537,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
                 // Type 11 is the empty output placeholder that a new rung starts with. It clears
@@ -570,6 +576,7 @@ namespace TelmeRel
                         {
                             g.DrawString("Null", font, Brushes.Red, (float) px, (float) py);
                         }
+                        font.Dispose();
                         return;
                     }
                 // Type 13 is the SET coil, drawn the same way as OUT apart from the label.
@@ -635,6 +642,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
                 // Type 14 is the RST coil. Like type 11 it clears 123 pixels, but it ignores
@@ -696,6 +704,7 @@ namespace TelmeRel
                             py = (int) ((y + 60) - commentFont.GetHeight());
                             g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                         }
+                        font.Dispose(); commentFont.Dispose();
                         return;
                     }
                 // Type 15 is the PLS pulse coil. Its comment goes in the next grid step, the same
@@ -762,6 +771,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
                 // Type 16 is the PLF pulse coil, with the same layout as PLS.
@@ -827,6 +837,7 @@ namespace TelmeRel
                         py = (int) ((y + 60) - commentFont.GetHeight());
                         g.DrawString(comment, commentFont, Brushes.SeaGreen, new System.Drawing.Rectangle(px, py, width, (int) commentFont.GetHeight()));
                     }
+                    font.Dispose(); commentFont.Dispose();
                     return;
                 }
             }

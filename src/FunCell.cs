@@ -119,7 +119,7 @@ namespace TelmeRel
             if (this.IsPluse) pgmstr += "P";
 
             g.DrawLine(Pens.Black, x, y + PLCConfig.SIDE/3, rx, y + PLCConfig.SIDE/3);
-            // A new Font is created on every draw.
+            // A new Font is created on every draw and disposed at its end.
             Font f = new Font("Courier", PLCConfig.FONTSIZE, FontStyle.Regular);
             // Centring assumes each character is about Size pixels wide. With width 126 and a
             // 3-character name, tx = x + (126-30)/2 = x+48.
@@ -167,6 +167,7 @@ namespace TelmeRel
                         2 * PLCConfig.SIDE,
                         (int)f.GetHeight()));
             }
+            f.Dispose();
         }
     
     }

@@ -111,6 +111,7 @@ namespace TelmeRel
             // centred in the first row.
             string s = "//网络" + this.ID.ToString() + "  " + this.Comment;
             g.DrawString(s, font, Brushes.SeaGreen, (float) col, (float) (row + (((60f - font.GetHeight()) / 2f))));
+            font.Dispose();
             col = 1;
             row = this.Row + 1;
             PaintPLC.RC2XY(ref col, ref row);
@@ -118,6 +119,7 @@ namespace TelmeRel
             // The rail is 3 pixels wide and is offset 3 pixels left so it does not overlap the
             // cells. Its length comes from Row2 minus Row at 60 pixels per row.
             g.DrawLine(pen, col - 3, row, col - 3, row + (60 * (this.Row2 - this.Row)));
+            pen.Dispose();
             row += 30;
             g.DrawLine(Pens.Black, col, row, col + 630, row);
             foreach (BaseCell cell in this.CellList)

@@ -76,6 +76,7 @@ namespace TelmeRel
                 g.DrawLine(p, x + PLCConfig.SIDE, y + PLCConfig.SIDE, x, y + PLCConfig.SIDE);
                 g.DrawLine(p, x, y + PLCConfig.SIDE, x, y);
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -128,7 +129,7 @@ namespace TelmeRel
 
         /// <summary>
         /// Everything is drawn into an off-screen bitmap and then copied in one step to avoid
-        /// flicker. The bitmap is disposed but the Graphics and brush are not.
+        /// flicker. The bitmap, its Graphics and the brush are disposed afterwards.
         /// </summary>
         public static void PaintAll(ArrayList netlist, int width, int height, Graphics display)
         {
@@ -142,6 +143,8 @@ namespace TelmeRel
                 n.Draw(window);
             }
             display.DrawImage(ingmap, r);
+            b.Dispose();
+            window.Dispose();
             ingmap.Dispose();
         }
 
