@@ -313,6 +313,10 @@ namespace TelmeRel
                     set_value = Convert.ToInt32(设置值.Text);
                 else
                     set_value = Convert.ToInt32(设置值.Text, 16);     
+                // A 16-bit value must lie in 0..65535 (four hex digits); a larger or negative one
+                // is refused here like one that does not parse, so no frame goes out without data.
+                if (位数.SelectedItem == (object)"16位整数")
+                    Convert.ToUInt16(set_value);
             }
             catch
             {
@@ -438,6 +442,7 @@ namespace TelmeRel
                 // The receive side sets reover once rlen bytes arrive; both must be set before
                 // Write so a fast reply is not missed.
                 ComPort.reover = false;
+                ComPort.Buffer.Clear();
                 ComPort.rlen = 1; //设定为希望返回的字节数
                 ComPort.Com.Write(S_buff,0,count);
                 // Waits up to ComPort.time polls of 10 ms each; on timeout the buffer is cleared
