@@ -47,18 +47,25 @@ namespace TelmeRel.Tests
             Assert.True(done());
         }
 
+        /// <summary>Puts the networks of a listing on the main window's page.</summary>
+        private ArrayList Show(string listing)
+        {
+            ArrayList nets = new ArrayList();
+            Cmdlst2FD.BeginConvert();
+            Cmdlst2FD.DoConvert(listing);
+            Cmdlst2FD.EndConvert(nets);
+            main.CurNetList.Clear();
+            main.CurNetList.AddRange(nets);
+            return nets;
+        }
+
         [Fact]
         public void ForcedContactAndWrittenWordShowOnTheMonitoredLadder()
         {
             ProjectFileTests.Click(main, 1, 2);
             main.AddAndCell(4);
             PlcForms.Click(main, "buttonItem48_Click");   // an undone edit leaves redo on
-            ArrayList nets = new ArrayList();
-            Cmdlst2FD.BeginConvert();
-            Cmdlst2FD.DoConvert("LD X0\nOUT Y0\nLD M8000\nMOV K10 D0");
-            Cmdlst2FD.EndConvert(nets);
-            main.CurNetList.Clear();
-            main.CurNetList.AddRange(nets);
+            ArrayList nets = Show("LD X0\nOUT Y0\nLD M8000\nMOV K10 D0");
             BaseCell x0 = nets.Cast<Net>().SelectMany(n => n.CellList.Cast<BaseCell>()).First(c => c.CellName == "X0");
             FunCell mov = nets.Cast<Net>().SelectMany(n => n.CellList.OfType<FunCell>()).First();
             Assert.Equal("成功", Send("强制Off按钮_Click", "X0"));
@@ -82,13 +89,7 @@ namespace TelmeRel.Tests
         [Fact]
         public void GroupedInputsAreWatchedFromTheirOctalStart()
         {
-            ArrayList nets = new ArrayList();
-            Cmdlst2FD.BeginConvert();
-            Cmdlst2FD.DoConvert("LD M8000\nMOV K1X30 D1");
-            Cmdlst2FD.EndConvert(nets);
-            main.CurNetList.Clear();
-            main.CurNetList.AddRange(nets);
-            FunCell mov = nets.Cast<Net>().SelectMany(n => n.CellList.OfType<FunCell>()).First();
+            FunCell mov = Show("LD M8000\nMOV K1X30 D1").Cast<Net>().SelectMany(n => n.CellList.OfType<FunCell>()).First();
             Assert.Equal("成功", Send("强制On按钮_Click", "X30"));
 
             // K1X30 is X30..X33, so X30 alone on reads as 1.
