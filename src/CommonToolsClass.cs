@@ -84,7 +84,7 @@ namespace TelmeRel
         private int  CalcRealAddr(OpNum op_num)
         {
             int res = -1;
-            if (op_num.H!=-1||op_num.K!=-1||op_num.V!=-1||op_num.Z!=-1||op_num.Label==' '||op_num.Index==-1)
+            if (op_num.H!=int.MinValue||op_num.K!=int.MinValue||op_num.V!=-1||op_num.Z!=-1||op_num.Label==' '||op_num.Index==-1)
             {
                 MessageBox.Show("CalcRealAddr 只应用于基本顺控指令");
                 return -1;
@@ -208,14 +208,14 @@ namespace TelmeRel
 
 
         /// <summary>
-        /// Operands are split on single spaces. Empty tokens from repeated spaces are skipped, so
-        /// "LD  X0" parses the same as "LD X0".
+        /// Operands are split on single spaces after the line is trimmed. Empty tokens from repeated
+        /// spaces are skipped, so "LD  X0" parses the same as "LD X0".
         /// </summary>
         public Cmdline2Hex(string cmd)
         {
             CmdStr = cmd;
 
-            string[] tmp_split_res = CmdStr.Split(' ');
+            string[] tmp_split_res = CmdStr.Trim().Split(' ');
             OpCode = tmp_split_res[0];
             OpNumArray = new ArrayList();
             int max_num = tmp_split_res.Length;
@@ -243,6 +243,10 @@ namespace TelmeRel
         private string Decimal2HexStr(int dec, int length)
         {
             string res = Convert.ToString(dec, 16);
+            // A negative number comes as eight-digit two's complement; its low length digits are
+            // the same number in length digits, for example (-5, 4) gives "fffb".
+            if (dec < 0 && res.Length > length)
+                res = res.Substring(res.Length - length);
             if (res.Length > length + 1)
             {
                 MessageBox.Show("Decimal2HexStr 函数转换超出范围，给定的十进制数转换后超出长度");
@@ -279,7 +283,7 @@ namespace TelmeRel
             // This branch handles a bare index register with no label and no constant. Z0 maps to
             // 28 and V0 to 29. Zn maps to 180 + 2n, and Vn to 180 + 2n + 1. For example, V1 gives
             // 183, doubled to 366 = 0x016E, which encodes as "866E8001".
-            if ((op_num.V != -1 || op_num.Z != -1) && (op_num.H == -1 && op_num.Label == ' ' && op_num.Index == -1 && op_num.K == -1 && op_num.H == -1))
+            if ((op_num.V != -1 || op_num.Z != -1) && (op_num.H == int.MinValue && op_num.Label == ' ' && op_num.Index == -1 && op_num.K == int.MinValue && op_num.H == int.MinValue))
             {
                 //V、Z
                 int dec=-1;
@@ -315,7 +319,7 @@ namespace TelmeRel
                 }
                 return res;
             }
-            else if (op_num.Label == ' ' && (op_num.K != -1 || op_num.H != -1))
+            else if (op_num.Label == ' ' && (op_num.K != int.MinValue || op_num.H != int.MinValue))
             {
                 // A constant with V or Z gets tag 90/92 (V) or A0/A2 (Z) instead of 80/82. The
                 // register number goes into the second tag, as "8" plus the digit. V or Z is then
@@ -326,7 +330,7 @@ namespace TelmeRel
                     //带有V,Z的常数，需要减去相应常数
                     string H1 = "";
                     string H2 = "";
-                    if (op_num.K != -1)
+                    if (op_num.K != int.MinValue)
                     {
                         if (op_num.V != -1)
                         {
@@ -351,7 +355,7 @@ namespace TelmeRel
                             res = H1 + tmp.Substring(6, 2) +H2+ tmp.Substring(4, 2) + "80" + tmp.Substring(2, 2) + "80" +tmp.Substring(0, 2);
                         }
                     }
-                    else if (op_num.H != -1)
+                    else if (op_num.H != int.MinValue)
                     {
                         if (op_num.V != -1)
                         {
@@ -381,7 +385,7 @@ namespace TelmeRel
                 {
                     // A plain K constant uses tag 80 on every byte. A plain H constant uses 82 on
                     // its first byte.
-                    if (op_num.K != -1)
+                    if (op_num.K != int.MinValue)
                     {
                         if (length == 2)
                         {
@@ -394,7 +398,7 @@ namespace TelmeRel
                             res = "80" + tmp.Substring(6, 2) + "80" + tmp.Substring(4, 2) + "80" + tmp.Substring(2, 2) + "80" + tmp.Substring(0, 2);
                         }
                     }
-                    else if (op_num.H != -1)
+                    else if (op_num.H != int.MinValue)
                     {
                         if (length == 2)
                         {
@@ -481,10 +485,10 @@ namespace TelmeRel
             // Bit devices use CalcRealAddr with tag 84. For K-grouped bits such as K2Y0, the group
             // count × 2 is added to 128 in the second tag. For example, K2 with M0 gives address
             // 2048 = 0x0800, which encodes as "84008408".
-            if (op_num.Label == 'X' || op_num.Label == 'Y' || op_num.Label=='M' ||( op_num.Label=='S'  &&op_num.K!=-1))
+            if (op_num.Label == 'X' || op_num.Label == 'Y' || op_num.Label=='M' ||( op_num.Label=='S'  &&op_num.K!=int.MinValue))
             {
                 int tmp_K=0;
-                if (op_num.K == -1)
+                if (op_num.K == int.MinValue)
                 {
                     tmp_K = 0;
                 }
@@ -1049,7 +1053,9 @@ namespace TelmeRel
                 res = AppCmdToHex();
             }
 
-            res = SwapBytes(res);
+            // An instruction that could not be encoded has already shown its message and gives null.
+            if (res != null)
+                res = SwapBytes(res);
 
             return res;
         }
@@ -1057,7 +1063,7 @@ namespace TelmeRel
 
 
     /// <summary>
-    /// Converts a whole listing line by line and concatenates the results with no separator. Empty
+    /// Converts a whole listing line by line and concatenates the results with no separator. Blank
     /// lines, including a trailing newline, are skipped.
     /// </summary>
     public class Cmdlst2Hex
@@ -1070,12 +1076,12 @@ namespace TelmeRel
         public string ToHexFormat()
         {
             string res = "";
-            // Lines are split only on '\n'. Any '\r' from Windows line endings stays on the last
-            // token of the line.
+            // Lines are split on '\n'. A '\r' from Windows line endings, and spaces around a line,
+            // are trimmed off; a line left empty is skipped.
             string[] cmdlst_split_res =cmdlst.Split('\n');
             foreach (string cmd in cmdlst_split_res)
             {
-                if (cmd != "")
+                if (cmd.Trim() != "")
                 {
                     Cmdline2Hex tmp_cmdline2hex = new Cmdline2Hex(cmd);
                     res += tmp_cmdline2hex.ToHexFormat();
@@ -1087,14 +1093,14 @@ namespace TelmeRel
 
     /// <summary>
     /// One operand as Cmdline2Hex parses it. A part that is absent keeps its default: a blank
-    /// label, or -1 for a number.
+    /// label, or -1 for a number; for the constants H and K, which may be -1, int.MinValue.
     /// </summary>
     public class OpNum
     {
         public char Label = ' ';
         public int Index = -1;
-        public int H = -1;
-        public int K = -1;
+        public int H = int.MinValue;
+        public int K = int.MinValue;
         public int V = -1;
         public int Z = -1;
     }
