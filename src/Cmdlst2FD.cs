@@ -162,11 +162,11 @@ public static void ConvertOneCmd(string cmd)
 				ConStack.Push(state);
 				break;
 			}
-			// When the tail is itself a VectorCell that already has successors, neither branch
-			// runs: the popped state is not pushed back and drops off the stack.
-			if(state.tail.AftNodeList.Count > 0 && state.tail.Type != CodeNo.VectorCell)
+			// When the tail is itself a VectorCell that already has successors, the contact hangs
+			// from it as one more branch.
+			if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell vectorcell = tmpcell;
@@ -204,9 +204,9 @@ public static void ConvertOneCmd(string cmd)
 				ConStack.Push(state);
 				break;
 			}
-			if(state.tail.AftNodeList.Count > 0 && state.tail.Type != CodeNo.VectorCell)
+			if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell vectorcell = tmpcell;
@@ -292,9 +292,9 @@ public static void ConvertOneCmd(string cmd)
 				ConStack.Push(state);
 				break;
 			}
-			if(state.tail.AftNodeList.Count > 0 && state.tail.Type != CodeNo.VectorCell)
+			if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell vectorcell = tmpcell;
@@ -330,9 +330,9 @@ public static void ConvertOneCmd(string cmd)
 				ConStack.Push(state);
 				break;
 			}
-			if(state.tail.AftNodeList.Count > 0 && state.tail.Type != CodeNo.VectorCell)
+			if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell vectorcell = tmpcell;
@@ -466,8 +466,11 @@ public static void ConvertOneCmd(string cmd)
 					cofn.PreNodeList.Add(cell);
 				}
 			}
-			// When both cells are contacts, none of the branches above runs, so no edge joins A to
-			// B, although the tail still moves to B's.
+			else if(cell.Type != CodeNo.VectorCell && stateb.head.Type != CodeNo.VectorCell)
+			{
+				cell.AftNodeList.Add(stateb.head);
+				stateb.head.PreNodeList.Add(cell);
+			}
 			statea.tail = stateb.tail;
 			ConStack.Push(statea);
 			break;}
@@ -571,11 +574,11 @@ public static void ConvertOneCmd(string cmd)
 					cell.PreNodeList.Add(funcell);
 					ConStack.Push(state);
 				}
-				else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+				else if(state.tail.AftNodeList.Count > 0)
 				{
 					// The tail already drives an output, so the new one becomes another parallel
 					// branch from the same point.
-					BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+					BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 					if(tmpcell.Type == CodeNo.VectorCell)
 					{
 						BaseCell funcell = new BaseCell(CodeNo.FunCell,"");
@@ -634,9 +637,9 @@ public static void ConvertOneCmd(string cmd)
 						cell.PreNodeList.Add(funcell);
 						ConStack.Push(state);
 					}
-					else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+					else if(state.tail.AftNodeList.Count > 0)
 			        {
-						BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+						BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 						if(tmpcell.Type == CodeNo.VectorCell)
 						{
 							BaseCell funcell = new BaseCell(CodeNo.FunCell,"");
@@ -685,9 +688,9 @@ public static void ConvertOneCmd(string cmd)
 
 				ConStack.Push(state);
 			}
-			else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+			else if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell funcell = new BaseCell(CodeNo.FunCell,"");
@@ -732,9 +735,9 @@ public static void ConvertOneCmd(string cmd)
 
 				ConStack.Push(state);
 			}
-			else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+			else if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell funcell = new BaseCell(CodeNo.FunCell,"");
@@ -779,9 +782,9 @@ public static void ConvertOneCmd(string cmd)
 
 				ConStack.Push(state);
 			}
-			else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+			else if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell funcell = new BaseCell(CodeNo.FunCell,"");
@@ -826,9 +829,9 @@ public static void ConvertOneCmd(string cmd)
 
 				ConStack.Push(state);
 			}
-			else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+			else if(state.tail.AftNodeList.Count > 0)
 			{
-				BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+				BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 				if(tmpcell.Type == CodeNo.VectorCell)
 				{
 					BaseCell funcell = new BaseCell(CodeNo.FunCell,"");
@@ -925,9 +928,9 @@ public static void ConvertOneCmd(string cmd)
 					cell.PreNodeList.Add(funcell);
 					ConStack.Push(state);
 				}
-				else if(state.tail.Type != CodeNo.VectorCell && state.tail.AftNodeList.Count > 0)
+				else if(state.tail.AftNodeList.Count > 0)
 				{
-					BaseCell tmpcell = (BaseCell)state.tail.AftNodeList[0];
+					BaseCell tmpcell = (state.tail.Type == CodeNo.VectorCell) ? state.tail : (BaseCell)state.tail.AftNodeList[0];
 					if(tmpcell.Type == CodeNo.VectorCell)
 					{
 						BaseCell funcell = new BaseCell(CodeNo.FunCell,"");

@@ -468,7 +468,7 @@ namespace TelmeRel
 					{
 						tmp1+=4;
 						tmp2--;
-						v3=Decimal2HexStr(tmp2,2);
+						v3=Decimal2HexStr(tmp2,2).ToUpper();
 					}
 
 					str_result_Vz+=tmp1;
@@ -476,13 +476,13 @@ namespace TelmeRel
 				}
 			}
 			// Example: "8002800A" gives v4+v2 = "0A02", which is "K2562". For length 4, v6 v5 v4
-			// v2 form the 32-bit value.
+			// v2 form the 32-bit value. K values are signed: "80FB80FF" gives "K-5".
 			if(v1[1]=='0' && v3[1]=='0')
 			{
 				str_result="K";
 				if(length==2)
 				{
-					str_result+= Convert.ToInt32(v4+v2,16);
+					str_result+= Convert.ToInt16(v4+v2,16);
 				}
 				else if(length==4)
 				{

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using Xunit;
 
@@ -33,6 +34,38 @@ namespace TelmeRel.Tests
                 Assert.Contains("ROR D000 K4\n", Project.CmdListStr);
                 Assert.Equal(written, Project.CmdHexStr);
             }
+        }
+
+        /// <summary>
+        /// Outputs, an applied instruction and a contact that branch from the end of an OR block
+        /// come back in their network, and a negative 16-bit constant comes back negative.
+        /// </summary>
+        [Fact]
+        public void ReadBringsBackBranchesAfterAnOrBlockAndNegativeConstants()
+        {
+            PlcLink.Open();
+            using (MainForm a = PlcForms.Project2("LD X0\nOR X1\nOUT Y0\nOUT Y3\nMOV K-5 D0\nSET Y1\nAND X2\nOUT Y2\n", "LD X3\nOUT Y4\n"))
+            using (FlashPLC flash = new FlashPLC())
+            using (ReadPLC read = new ReadPLC())
+            {
+                PlcForms.Click(flash, "FlashButton_Click");
+                PlcForms.Click(read, "ReadButton_Click");
+                Assert.Equal("读取成功!", PlcForms.Text(read, "StateLabel"));
+                Assert.True(Project.GetCmdListStr());
+                Assert.StartsWith("LD X000\nOR X001\nOUT Y000\nOUT Y003\nMOV K-5 D000\nSET Y001\nAND X002\nOUT Y002\nFEND\n", Project.CmdListStr);
+            }
+        }
+
+        /// <summary>ANB of two single contacts, as read from the controller, puts them in series.</summary>
+        [Fact]
+        public void AnbOfTwoContactsJoinsThemInSeries()
+        {
+            ArrayList nets = new ArrayList();
+            Cmdlst2FD.BeginConvert();
+            Cmdlst2FD.DoConvert("LD X000\nLD X001\nANB\nOUT Y000\n");
+            Cmdlst2FD.EndConvert(nets);
+            Assert.Contains("X001", ((Net)nets[0]).CellList.Cast<BaseCell>().Select(c => c.CellName));
+            Assert.Equal("LD X000\nAND X001\nOUT Y000\n", new Fd2Cmdlist().Net2Cmd((Net)nets[0]));
         }
 
         /// <summary>Reading into the open project replaces its sub-program pages with the ones read.</summary>
