@@ -274,6 +274,10 @@ namespace TelmeRel
 					if(cell1.AftNodeList.Count>1)
 						stack.Push(cell1);
 					cell1.Update=true;
+					// A merge line with one successor does not wait on the stack; the walk goes on
+					// through it, so the merges after it are counted too.
+					if(cell1.AftNodeList.Count==1)
+						cell1=(BaseCell)cell1.AftNodeList[0];
 				}
 				else
 				{
@@ -927,6 +931,8 @@ namespace TelmeRel
 			int netcount,i,cellcount,j, k;
             System.IO.FileStream fs = System.IO.File.Open(Path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             System.IO.StreamReader reader = new System.IO.StreamReader(fs, System.Text.Encoding.Default);
+            try
+            {
 			netlist.Clear();
             netcount = int.Parse(reader.ReadLine());
 			Console.WriteLine(netcount);
@@ -991,8 +997,12 @@ namespace TelmeRel
 				}
 				netlist.Add(net);
 			}
+            }
+            finally
+            {
 			reader.Close();
             fs.Close();
+            }
 		}
 	}
 }

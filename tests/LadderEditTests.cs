@@ -108,6 +108,22 @@ namespace TelmeRel.Tests
             Assert.Equal("LD X000\nMPS\nAND X001\nOUT Y000\nMPP\nSET Y001\n", Listing());
         }
 
+        /// <summary>X3 sits in a parallel block nested in the first of three parallel rows, so no output can branch before it.</summary>
+        [Fact]
+        public void OutputBranchIsRefusedInsideANestedParallelBlock()
+        {
+            Click(1, 2); Do("buttonItem2_Click"); Type("X0");
+            Do("buttonItem55_Click"); Type("X1");
+            Do("buttonItem55_Click"); Type("X2");
+            Click(1, 2); Do("buttonItem2_Click"); Type("X3");
+            Do("buttonItem2_Click"); Type("X5");
+            Click(2, 2); Do("buttonItem55_Click"); Type("X4");
+            Click(12, 2); Do("buttonItem64_Click"); Type("Y0");
+            Click(2, 2); Do("buttonItem57_Click");
+            Assert.Equal(12, ((Net)main.CurNetList[0]).CellList.Count);
+            Assert.Equal("LD X000\nLD X003\nOR X004\nANB\nAND X005\nOR X001\nOR X002\nOUT Y000\n", Listing());
+        }
+
         [Fact]
         public void NetworksAreAppendedInsertedAndDeleted()
         {
