@@ -858,12 +858,12 @@ namespace TelmeRel
             merge.Col = c.Col;
 
             BaseCell aftCell, aftCell2;
-            if (c.AftNodeList.Count > 0)
+            foreach (object a in c.AftNodeList)
             {
-                aftCell = (BaseCell)c.AftNodeList[0];
+                aftCell = (BaseCell)a;
                 // The merged cell is inserted at c's position before the group members are
-                // removed, so the neighbour's list keeps its order. Only the first successor and
-                // the first predecessor of c are relinked.
+                // removed, so the neighbour's list keeps its order. Every successor and every
+                // predecessor of c is relinked, since the group members share them all.
                 aftCell.PreNodeList.Insert(aftCell.PreNodeList.IndexOf(c), merge);
                 foreach (object o in ParallelSet)
                 {
@@ -874,9 +874,9 @@ namespace TelmeRel
             }
 
             BaseCell preCell;
-            if (c.PreNodeList.Count > 0)
+            foreach (object p in c.PreNodeList)
             {
-                preCell = (BaseCell)c.PreNodeList[0];
+                preCell = (BaseCell)p;
                 preCell.AftNodeList.Insert(preCell.AftNodeList.IndexOf(c), merge);
                 foreach (object o in ParallelSet)
                 {
@@ -897,9 +897,14 @@ namespace TelmeRel
             foreach (object o in ParallelSet)
             {
                 aftCell = (BaseCell)o;
-                LogicTreeNode slave = GetLogicTreeNode(aftCell);
-                slave.Parent = master;
-                master.ChildNodes.Add(slave);
+                // Type 2 and 10 cells have no leaf node and are left out of the OR group, as in
+                // SaveSerialSet.
+                if (aftCell.Type != 2 && aftCell.Type != 10)
+                {
+                    LogicTreeNode slave = GetLogicTreeNode(aftCell);
+                    slave.Parent = master;
+                    master.ChildNodes.Add(slave);
+                }
             }
             foreach (object o in master.ChildNodes)
             {
