@@ -187,6 +187,7 @@ namespace TelmeRel
 											fun.IsError = true;
 											Error err = new Error(pgm, fun, LB + "在多处指明;");
 										    Compiler.WrongList.Add(err);
+											break;
 										}
 
 									}
