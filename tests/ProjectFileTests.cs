@@ -25,13 +25,17 @@ namespace TelmeRel.Tests
         {
             var texts = new System.Collections.Generic.List<string>();
             Form last = null;
+            int ticks = 0;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (box == null || box == last) return;
-                last = box;
                 FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                // Mono's file dialog lists its folder on a thread that fails if the dialog is gone.
+                if (text == null && ++ticks < 20) return;
+                ticks = 0;
+                last = box;
                 texts.Add(text == null ? box.Name : (string)text.GetValue(box));
                 box.DialogResult = texts.Count <= answers.Length ? answers[texts.Count - 1] : DialogResult.Cancel;
             };

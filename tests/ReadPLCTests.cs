@@ -9,14 +9,15 @@ namespace TelmeRel.Tests
         /// <summary>
         /// A project written to the controller (PLC写入) comes back into a new empty project
         /// (程序读取) as the same programs with the same machine code; the listing keeps ROR's
-        /// destination first.
+        /// destination first, the outputs, the applied instruction and the contact that branch
+        /// from the end of an OR block, and a negative 16-bit constant.
         /// </summary>
         [Fact]
         public void ReadBringsBackTheWrittenProject()
         {
             PlcLink.Open();
             string written;
-            using (MainForm a = PlcForms.Project2("LD X000\nCALL P1\nLD M8000\nROR D0 K4\n", "LD X001\nOUT Y001\n"))
+            using (MainForm a = PlcForms.Project2("LD X000\nCALL P1\nLD M8000\nROR D0 K4\nLD X0\nOR X1\nOUT Y0\nOUT Y3\nMOV K-5 D0\nSET Y1\nAND X2\nOUT Y2\n", "LD X001\nOUT Y001\n"))
             using (FlashPLC flash = new FlashPLC())
             {
                 PlcForms.Click(flash, "FlashButton_Click");
@@ -31,7 +32,7 @@ namespace TelmeRel.Tests
                 Assert.Equal("读取成功!", PlcForms.Text(read, "StateLabel"));
                 Assert.Equal(new[] { PgmType.Main, PgmType.Sub }, Project.PLCPgmList.Cast<PLCProgram>().Select(p => p.Type).ToArray());
                 Assert.True(Project.GetCmdHexStr());
-                Assert.Contains("ROR D000 K4\n", Project.CmdListStr);
+                Assert.Contains("ROR D000 K4\nLD X000\nOR X001\nOUT Y000\nOUT Y003\nMOV K-5 D000\nSET Y001\nAND X002\nOUT Y002\nFEND\n", Project.CmdListStr);
                 Assert.Equal(written, Project.CmdHexStr);
             }
         }
@@ -52,26 +53,6 @@ namespace TelmeRel.Tests
                 }
             }
             finally { ComPort.PLCPrgm = buffer; }
-        }
-
-        /// <summary>
-        /// Outputs, an applied instruction and a contact that branch from the end of an OR block
-        /// come back in their network, and a negative 16-bit constant comes back negative.
-        /// </summary>
-        [Fact]
-        public void ReadBringsBackBranchesAfterAnOrBlockAndNegativeConstants()
-        {
-            PlcLink.Open();
-            using (MainForm a = PlcForms.Project2("LD X0\nOR X1\nOUT Y0\nOUT Y3\nMOV K-5 D0\nSET Y1\nAND X2\nOUT Y2\n", "LD X3\nOUT Y4\n"))
-            using (FlashPLC flash = new FlashPLC())
-            using (ReadPLC read = new ReadPLC())
-            {
-                PlcForms.Click(flash, "FlashButton_Click");
-                PlcForms.Click(read, "ReadButton_Click");
-                Assert.Equal("读取成功!", PlcForms.Text(read, "StateLabel"));
-                Assert.True(Project.GetCmdListStr());
-                Assert.StartsWith("LD X000\nOR X001\nOUT Y000\nOUT Y003\nMOV K-5 D000\nSET Y001\nAND X002\nOUT Y002\nFEND\n", Project.CmdListStr);
-            }
         }
 
         /// <summary>ANB of two single contacts, as read from the controller, puts them in series.</summary>
