@@ -1153,11 +1153,12 @@ namespace TelmeRel
     {
         public override Type BindToType(string assemblyName, string typeName)
         {
-            Type t = Type.GetType(typeName + ", " + assemblyName);
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            Type t = type;
             while (t != null && t.IsArray) t = t.GetElementType();
             if (t == null || (t.Assembly != typeof(ProjectBinder).Assembly && t != typeof(ArrayList) && t != typeof(string)))
                 throw new System.Runtime.Serialization.SerializationException("不是工程文件的类型: " + typeName);
-            return Type.GetType(typeName + ", " + assemblyName);
+            return type;
         }
     }
     #region 编辑操作类
