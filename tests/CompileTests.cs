@@ -121,25 +121,6 @@ namespace TelmeRel.Tests
             }
         }
 
-        /// <summary>Runs code that may show message boxes, closes each one and returns their texts.</summary>
-        static string[] Messages(Action action)
-        {
-            var texts = new System.Collections.Generic.List<string>();
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    if (box == null) return;
-                    texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
-                    box.Close();
-                };
-                timer.Start();
-                action();
-            }
-            return texts.ToArray();
-        }
-
         /// <summary>
         /// A listing with Windows line endings, indented and blank lines and the 16-bit constants
         /// K-5 and K-1 (two's complement words FFFB and FFFF) gives the same code as a plain one.
@@ -149,7 +130,7 @@ namespace TelmeRel.Tests
         {
             NewProject().Dispose();
             string hex = null;
-            Assert.Empty(Messages(() => hex = new Cmdlst2Hex("MOV K-5 D0\r\n  MOV K-1 D1\r\n \r\n\r\nEND\r\n").ToHexFormat()));
+            Assert.Empty(ProjectFileTests.Answer(() => hex = new Cmdlst2Hex("MOV K-5 D0\r\n  MOV K-1 D1\r\n \r\n\r\nEND\r\n").ToHexFormat()));
             Assert.Equal("2800" + "FB80FF80" + "00860086" + "2800" + "FF80FF80" + "02860086" + "0F00", hex);
         }
 
@@ -158,7 +139,7 @@ namespace TelmeRel.Tests
         public void StlOnAnotherDeviceGivesNoCode()
         {
             string hex = "";
-            Assert.Equal(new[] { "STL 只能接受S操作数" }, Messages(() => hex = new Cmdline2Hex("STL X0").ToHexFormat()));
+            Assert.Equal(new[] { "STL 只能接受S操作数" }, ProjectFileTests.Answer(() => hex = new Cmdline2Hex("STL X0").ToHexFormat(), DialogResult.OK));
             Assert.Null(hex);
         }
 
